@@ -1,0 +1,5 @@
+public enum BulletDamageType {
+    Normal,
+    Crit,
+    Lethal
+}

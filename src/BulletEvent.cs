@@ -1,0 +1,6 @@
+public enum BulletEvent {
+    OnHit,
+    OnSpawn,
+    OnHitTarget,
+    OnDispose
+}

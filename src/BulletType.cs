@@ -1,0 +1,4 @@
+public enum BulletType {
+    Spell,
+    Normal
+}

@@ -1,0 +1,5 @@
+public enum DataString {
+    PlayerName,
+    LastLeaderboard,
+    LastLeaderboardPass,
+}

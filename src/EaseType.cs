@@ -1,0 +1,5 @@
+public enum EaseType {
+    EaseIn,
+    EaseOut,
+    EaseInOut
+}

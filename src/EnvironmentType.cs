@@ -1,0 +1,7 @@
+public enum EnvironmentType {
+    Rocky,
+    Farm,
+    City,
+    Forest,
+    None
+}

@@ -1,0 +1,7 @@
+public enum GSTSort {
+    Best,
+    Total,
+    CumulBestDragons,
+    Average,
+    AverageDragons
+}

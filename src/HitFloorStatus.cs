@@ -1,0 +1,5 @@
+public enum HitFloorStatus {
+    Enter,
+    Landed,
+    Exit
+}

@@ -1,0 +1,4 @@
+public interface IAffectable {
+    void Freeze(bool active);
+    void StatusAffectChange(StatusAffector affect, bool active);
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface ICamPosListener {
+    void ChangePos(Vector3 camPos);
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface IEDetectListener {
+    void EnemySpotted(Vector3 position);
+}

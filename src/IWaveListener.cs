@@ -1,0 +1,4 @@
+public interface IWaveListener {
+    void WaveStarted();
+    void WaveComplete();
+}

@@ -1,0 +1,6 @@
+public enum ItemUnlockedStatus {
+    Locked,
+    New,
+    Unlocked,
+    FirstUnlock
+}

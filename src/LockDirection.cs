@@ -1,0 +1,5 @@
+public enum LockDirection {
+    None,
+    Left,
+    Right
+}

@@ -1,0 +1,9 @@
+public enum MiniMenu {
+    SkillMenu,
+    DragonMenu,
+    OptionsMenu,
+    PlayerNameMenu,
+    LeaderboardMenu,
+    LeaderboardSelectMenu,
+    StatsMenu
+}

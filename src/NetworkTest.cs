@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class NetworkTest : MonoBehaviour {
+  public void Start () {
+  }
+  private void Connect() {
+  }
+}

@@ -1,0 +1,5 @@
+public enum PickUpType {
+    None,
+    Coin,
+    InstantSpell
+}

@@ -1,0 +1,5 @@
+public enum PlayerSpellState {
+    Deactivated,
+    IsActive,
+    CoolingDown
+}

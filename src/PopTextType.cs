@@ -1,0 +1,11 @@
+public enum PopTextType {
+    Damage,
+    Critical,
+    Cash,
+    Poison,
+    Lethal,
+    Amplified,
+    Evade,
+    Revive,
+    Key
+}

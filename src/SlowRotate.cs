@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SlowRotate : MonoBehaviour
+{
+	void Start () {
+	}
+	
+	void Update () {
+	}
+}

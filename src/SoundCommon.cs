@@ -1,0 +1,11 @@
+public enum SoundCommon {
+    None,
+    EnemyPopLight,
+    EnemyLandLight,
+    MenuButtonConfirm,
+    MenuButtonCancel,
+    EnemyLandHeavy,
+    HeavyBoop,
+    LightBoop,
+    ItemLand
+}

@@ -1,0 +1,7 @@
+public enum StatusEffect {
+    Poison,
+    Frozen,
+    Weaken,
+    Electric,
+    Charm
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TestSkillMenu : MonoBehaviour
+{
+	public MiniMenu menuOpen;
+}

@@ -1,0 +1,6 @@
+public enum UIItemSort {
+    Dragon,
+    Fruit,
+    RareFruit,
+    Passive
+}
