@@ -125,7 +125,7 @@ public class Abstract_Enemy : Hitable_Obj
                 {
                     if (_playHitAnimation) Attack(EnemyAttackState.OnTouchAttack, true);
 
-                    player.Damage(_newDamage, player.ObjectCenter);
+                    player.Damage(_newDamage, player.ObjectCenter, PopTextType.Damage);
                     _tdTouchDamage.StartDelay(TOUCH_DAMAGE_DELAY);
                 }
             }

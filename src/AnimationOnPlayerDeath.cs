@@ -18,9 +18,9 @@ public class AnimationOnPlayerDeath : MonoBehaviour
 	void Awake()
 	{
 		_anim = GetComponent<Animation>();
-		// The tutorial counts as active until the stored step equals Game_Complete. OnDestroy
+		// The tutorial counts as active until the stored step equals Complete. OnDestroy
 		// relies on this same flag to remove exactly the listeners added here.
-		_isTutorial = UserData.Instance.GetPlayerOption(UserData.Instance.PlayerSelected, DataOptions.Tutorial) != (int)TutorialStep.Game_Complete;
+		_isTutorial = UserData.Instance.GetPlayerOption(UserData.Instance.PlayerSelected, DataOptions.Tutorial) != (int)TutorialStep.Complete;
 
         _td = TimerManager.AddTimerCallBack<TimeDelay>(OnDelayReverseAnim, gameObject);
         _tdStopAnimDelay = TimerManager.AddTimerCallBack<TimeDelay>(StopAnimationCulling, gameObject);
@@ -38,9 +38,9 @@ public class AnimationOnPlayerDeath : MonoBehaviour
 		}
 		else 
 		{
-			// With Start as the step, no tutorial listener is added, so in the tutorial the
+			// With Start_1 as the step, no tutorial listener is added, so in the tutorial the
 			// animation never plays.
-			if (_playOnTutorialStep != TutorialStep.Start)
+			if (_playOnTutorialStep != TutorialStep.Start_1)
 			{
 				Tutorial_Game.TutorialStepChanged += OnTutorialStep;
 			}
@@ -62,7 +62,7 @@ public class AnimationOnPlayerDeath : MonoBehaviour
 		}
 		else 
 		{
-			if (_playOnTutorialStep != TutorialStep.Start)
+			if (_playOnTutorialStep != TutorialStep.Start_1)
 			{
 				Tutorial_Game.TutorialStepChanged -= OnTutorialStep;
 			}

@@ -64,7 +64,7 @@ public class BulletBounce : MonoBehaviour {
 		// this component.
 		Clear();
 		if (_timesBounced < _bounceTimes) {
-			Bullet b = BulletFactory.Instance.GetBulletWeak();
+			Bullet b = BulletFactory.Instance.GetBulletWeak(_b.BonusStats);
 			// The new bullet briefly skips what the old one already damaged, so it does not hit
 			// the same target again on the spot.
 			b.AddToDamagedObjects(_b.DamagedObjects, 0.1f);

@@ -165,7 +165,7 @@ public class BulletCreateBullet : MonoBehaviour {
 		Bullet b;
 		
 		if (bulletObj._bullet == null) {
-			b = BulletFactory.Instance.GetBullet();
+			b = BulletFactory.Instance.GetBullet(_mainBullet.BonusStats);
 			b.SetBonusBulletStats(_mainBullet.BonusStats, false);
 		} else {
 			// A prefab bullet takes the main bullet's stats object directly; a factory bullet gets

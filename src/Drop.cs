@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Spine;
 
 /// <summary>
 /// A pickup that falls, bounces between the screen edges and the floor, then flickers and expires

@@ -321,7 +321,7 @@ public class Drop_Chest : MonoBehaviour
 			else
 			{
 				ClearButton();
-				_drop.Dispose();
+				_drop.Dispose(true);
 			}
 		}
 	}

@@ -98,7 +98,7 @@ public class FX_Enemy : MonoBehaviour
         {
             if (_enemy.g_isAlive)
             {
-                if (status == HitFloorStatus.Normal)
+                if (status == HitFloorStatus.Landed)
                 {
                     SoundFactory.Instance.PlayCommonSound(_audioLand);
                 }

@@ -128,12 +128,12 @@ public class GameAds : MonoBehaviour
                 if (temp > 0.8f)
                     dType = DropType.DragonEggs;
                 else if (temp > 0.2f)
-                    dType = (UnityEngine.Random.value > 0.9f) ? DropType.Ancient : DropType.Epic;
+                    dType = DropType.VeryRare;
                 else
                     dType = DropType.Uncommon;
             }
             else if (wave >= 15)
-                dType = (UnityEngine.Random.value > 0.8f) ? DropType.Epic : DropType.Rare;
+                dType = (UnityEngine.Random.value > 0.8f) ? DropType.VeryRare : DropType.Rare;
 
 
             SetReward(dType, false);

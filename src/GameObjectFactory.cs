@@ -112,7 +112,7 @@ public abstract class GameObjectFactory
         }
     }
 
-    public static GameObject GetObjectInstance(GameObject obj, bool persist)
+    public static GameObject GetObjectInstance(GameObject obj, bool persist = true)
     {
         PoolableObject poolableObj = null;
 

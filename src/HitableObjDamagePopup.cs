@@ -15,13 +15,6 @@ public class HitableObjDamagePopup : MonoBehaviour
         _totalDamageTypes = new int[PopTextMgr.POPTEXT_TYPE_AMOUNT];
 		_lastPos = new Vector3[PopTextMgr.POPTEXT_TYPE_AMOUNT];
 		_tdShowDmg = new TimeDelayPlayer[PopTextMgr.POPTEXT_TYPE_AMOUNT];
-		// Timers for these types are created up front; any other type gets its timer lazily on its
-		// first hit.
-		_tdShowDmg[(int)PopTextType.Red] = GetNewTD((int)PopTextType.Red);
-		_tdShowDmg[(int)PopTextType.StatusRed] = GetNewTD((int)PopTextType.StatusRed);
-		_tdShowDmg[(int)PopTextType.Green] = GetNewTD((int)PopTextType.Green);
-		_tdShowDmg[(int)PopTextType.StatusGreen] = GetNewTD((int)PopTextType.StatusGreen);
-
         GetComponent<Hitable_Obj>().OnObjectDamaged += OnObjectDamaged;
 		GetComponent<Hitable_Obj>().OnObjectDestroyed += ObjDestroyed;
 	}

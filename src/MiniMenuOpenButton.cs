@@ -25,7 +25,7 @@ public class MiniMenuOpenButton : MonoBehaviour {
 		if (press) {
 			// The tutorial is only offered for a player who exists and has not finished it;
 			// otherwise the menu opens directly.
-			if (_offerTutorial && UserData.Instance.GetPlayerOption(UserData.Instance.PlayerSelected, DataOptions.Tutorial) != (int)TutorialStep.Tut_complete && UserData.Instance.IsPlayerCreated) {
+			if (_offerTutorial && UserData.Instance.GetPlayerOption(UserData.Instance.PlayerSelected, DataOptions.Tutorial) != (int)TutorialStep.Complete && UserData.Instance.IsPlayerCreated) {
 				// The first time, the tutorial starts without asking, and the flag is saved so
 				// that later presses show a confirm box instead.
 				if (_firstPlaythrough) {
@@ -63,7 +63,7 @@ public class MiniMenuOpenButton : MonoBehaviour {
 
 	private void CancelTutorial() {
 		// Declining marks the tutorial complete, so this player is not offered it again.
-		UserData.Instance.OptionSet(DataOptions.Tutorial, (int)TutorialStep.Tut_complete, false);
+		UserData.Instance.OptionSet(DataOptions.Tutorial, (int)TutorialStep.Complete, false);
 		MenuSkill.OpenMiniMenu(_miniMenu, true);
 	}
 }

@@ -172,14 +172,14 @@ public class PlayerGameStats : MonoBehaviour
         {
             _statsSent = true;
 
-            // KillStreak holds the running streak until here; after this it is overwritten with
+            // NoDmgKillStreak holds the running streak until here; after this it is overwritten with
             // the best streak of the session.
             UpdateKillStreak();
 
-            _stats.Stats[(int)GameStatType.KillStreak] = _bestStreak;
+            _stats.Stats[(int)GameStatType.NoDmgKillStreak] = _bestStreak;
             _stats.Stats[(int)GameStatType.GamesPlayed] = UserData.Instance.GetDragonStat(GameStatType.GamesPlayed, UserData.Instance.StartingDragon) + 1;
             // Game time is reported in whole minutes, rounded; 90 seconds becomes 2.
-            _stats.Stats[(int)GameStatType.TimeInGame] = Mathf.RoundToInt(_gameTime / 60f);
+            _stats.Stats[(int)GameStatType.GameTime] = Mathf.RoundToInt(_gameTime / 60f);
             _stats.Stats[(int)GameStatType.Waves] = EnemyManager.WaveNum;
 
             if (OnPlayerStats != null)
@@ -189,22 +189,22 @@ public class PlayerGameStats : MonoBehaviour
 
     void OnChestBought()
     {
-        _stats.Stats[(int)GameStatType.ChestBought]++;
+        _stats.Stats[(int)GameStatType.ChestsBought]++;
     }
 
     void OnBulletHit()
     {
-        _stats.Stats[(int)GameStatType.TimesHit]++;
+        _stats.Stats[(int)GameStatType.BulletHit]++;
     }
 
     void OnBulletFired()
     {
-        _stats.Stats[(int)GameStatType.TimesFired]++;
+        _stats.Stats[(int)GameStatType.BulletFired]++;
     }
 
     void GoldenEnemyKilled()
     {
-        _stats.Stats[(int)GameStatType.GoldenEnemyKilled]++;
+        _stats.Stats[(int)GameStatType.GoldenEnemiesKilled]++;
     }
 
     void OnBossKilled()
@@ -215,8 +215,8 @@ public class PlayerGameStats : MonoBehaviour
     void OnKill()
     {
         _stats.Stats[(int)GameStatType.Kills]++;
-        // KillStreak counts kills since the last time damage was taken.
-        _stats.Stats[(int)GameStatType.KillStreak]++;
+        // NoDmgKillStreak counts kills since the last time damage was taken.
+        _stats.Stats[(int)GameStatType.NoDmgKillStreak]++;
     }
 
     void OnCashPickup(int cash, Vector3 pos)
@@ -226,7 +226,7 @@ public class PlayerGameStats : MonoBehaviour
 
     void OnItemPickedUp()
     {
-        _stats.Stats[(int)GameStatType.ItemsPickedUp]++;
+        _stats.Stats[(int)GameStatType.Items]++;
     }
 
     void OnPlayerStart()
@@ -242,18 +242,18 @@ public class PlayerGameStats : MonoBehaviour
         // The streak is captured into the best value before being reset, so the best streak is not
         // lost on damage.
         UpdateKillStreak();
-        _stats.Stats[(int)GameStatType.KillStreak] = 0;
+        _stats.Stats[(int)GameStatType.NoDmgKillStreak] = 0;
         _stats.Stats[(int)GameStatType.DamageTaken] += dmg;
     }
 
     void OnPowerShot()
     {
-        _stats.Stats[(int)GameStatType.ShotsFired]++;
+        _stats.Stats[(int)GameStatType.PowerShots]++;
     }
 
     void OnFamiliarFound(int value, int id)
     {
-        _stats.Stats[(int)GameStatType.FamiliarsFound]++;
+        _stats.Stats[(int)GameStatType.DragonsFound]++;
     }
 
     void Init()
@@ -267,7 +267,7 @@ public class PlayerGameStats : MonoBehaviour
 
     void UpdateKillStreak()
     {
-        int streak = _stats.Stats[(int)GameStatType.KillStreak];
+        int streak = _stats.Stats[(int)GameStatType.NoDmgKillStreak];
 
         if (_bestStreak < streak)
             _bestStreak = streak;

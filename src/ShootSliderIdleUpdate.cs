@@ -18,7 +18,7 @@ public class ShootSliderIdleUpdate : MonoBehaviour
         _tdDirection = TimerManager.AddTimerCallBack<TimeDelayPlayer>(DirectionCheckComplete, gameObject);
         _tdLerp = TimerManager.AddTimerCallBack<TimeDelayPlayer>(LerpComplete, gameObject);
 		// Events are hooked only during the tutorial, so outside it this component stays idle.
-		_isTutorial = (UserData.Instance.GetPlayerOption(UserData.Instance.PlayerSelected, DataOptions.Tutorial) != (int)TutorialStep.Game_Complete);
+		_isTutorial = (UserData.Instance.GetPlayerOption(UserData.Instance.PlayerSelected, DataOptions.Tutorial) != (int)TutorialStep.Complete);
 		if (_isTutorial)
 		{
 			_shootSlider.PlayerInit += OnPlayerInit;

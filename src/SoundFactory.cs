@@ -1,16 +1,5 @@
 using UnityEngine;
 
-public enum SoundCommon
-{
-    EnemyPopLight,
-    EnemyLandLight,
-    MenuButtonConfirm,
-    MenuButtonCancel,
-    EnemyLandHeavy,
-    HeavyBoop,
-    LightBoop
-}
-
 public class SoundFactory : MonoBehaviour
 {
     #region Variables

@@ -14,9 +14,9 @@ public class StatDisplay : MonoBehaviour
 
     private void Awake()
     {
-        // Only Overall displays need their initial colour here; StatDisplayDragon calls InitColor
+        // Only Best displays need their initial colour here; StatDisplayDragon calls InitColor
         // on its own children.
-        if (_statSort == GSTSort.Overall)
+        if (_statSort == GSTSort.Best)
         {
             InitColor();
         }
@@ -76,7 +76,7 @@ public class StatDisplay : MonoBehaviour
         }
 
         // On the Overall view the tile takes the colour of the dragon best at this stat.
-        if (_statSort == GSTSort.Overall && dragonNum == -1)
+        if (_statSort == GSTSort.Best && dragonNum == -1)
         {
             UpdateColors(UserData.Instance.GetBestDragonByStat(_statType));
         }
@@ -101,7 +101,7 @@ public class StatDisplay : MonoBehaviour
     }
 
     /// <summary>
-    /// Treats the value as minutes. Overall: 135 gives "2h 15m". Per-dragon: 150 gives "2.5h".
+    /// Treats the value as minutes. Best: 135 gives "2h 15m". Other sorts: 150 gives "2.5h".
     /// Under an hour both show minutes.
     /// </summary>
     private string GetTimeText(int time)
@@ -109,7 +109,7 @@ public class StatDisplay : MonoBehaviour
         int totalTime = time;
         int hours = Mathf.FloorToInt(totalTime / 60f);
 
-        if (_statSort == GSTSort.Overall)
+        if (_statSort == GSTSort.Best)
         {
             if (hours > 0)
             {

@@ -403,7 +403,7 @@ public class UserData : MonoBehaviour
     /// </summary>
     private void SaveDragonScore(PlayerGameStats stats)
     {
-        int dragonNum = _options[(int)DataOptions.SelectedDragon];
+        int dragonNum = _options[(int)DataOptions.StartingDragon];
         if (CheckDragonUnlocked(dragonNum))
         {
             for (int i = 0; i < GameStats.NUM_STATS; ++i)
@@ -419,9 +419,9 @@ public class UserData : MonoBehaviour
                         SetGameStat(GSTSort.Best, stat, score, dragonNum);
                         _bestStatsDragonNum[i] = dragonNum;
 
-                        // Only a new DamageDealt record updates BestDragon and raises
+                        // Only a new Waves record updates BestDragon and raises
                         // OnNewHighStat.
-                        if (stat == GameStatType.DamageDealt)
+                        if (stat == GameStatType.Waves)
                         {
                             OptionSet(DataOptions.BestDragon, dragonNum, false);
                             if (OnNewHighStat != null) OnNewHighStat(stat, score);
@@ -448,13 +448,13 @@ public class UserData : MonoBehaviour
     {
         get
         {
-            int dragonNum = _options[(int)DataOptions.SelectedDragon];
+            int dragonNum = _options[(int)DataOptions.StartingDragon];
             if (!CheckDragonUnlocked(dragonNum)) dragonNum = 0;
             return dragonNum;
         }
         set
         {
-            _options[(int)DataOptions.SelectedDragon] = value;
+            _options[(int)DataOptions.StartingDragon] = value;
         }
     }
 

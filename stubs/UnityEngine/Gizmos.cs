@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine (UnityEngine.Gizmos): editor drawing; keeps the colour and draws nothing.
+namespace UnityEngine
+{
+    public static class Gizmos
+    {
+        public static Color color { get; set; } = Color.white;
+
+        public static void DrawCube(Vector3 center, Vector3 size) { }
+        public static void DrawLine(Vector3 from, Vector3 to) { }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for the Unity engine (UnityEngine.Random): a seeded random source for the scripts.
+namespace UnityEngine
+{
+    public static class Random
+    {
+        static System.Random s_source = new System.Random();
+
+        internal static void InitState(int seed) { s_source = new System.Random(seed); }
+
+        // 0..1, both ends included.
+        public static float value { get { return (float)(s_source.Next(0, 0x1000001) / (double)0x1000000); } }
+
+        public static float Range(float min, float max) { return min + (max - min) * value; }
+
+        // min included, max excluded; min when the range is empty.
+        public static int Range(int min, int max) { return max <= min ? min : s_source.Next(min, max); }
+    }
+}
