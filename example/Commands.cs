@@ -40,8 +40,9 @@ public static class Commands
                     if (go != null) output.WriteLine("no slider: " + arg);
                     return true;
                 }
-                Host.Send(go, "OnPress", true);
+                // As NGUI does: the touch puts the value where it lands, then the press and release arrive.
                 bar.value = ParseFloat(parts.Length > 2 ? parts[2] : "0");
+                Host.Send(go, "OnPress", true);
                 Host.Send(go, "OnPress", false);
                 Host.Step();
                 return true;

@@ -26,6 +26,7 @@ public class UIWaveCountdown : MonoBehaviour
 		{	if(_currentState != PopupState.Closing && _currentState != PopupState.Closed )
 			{
 				StateChange(PopupState.Closing);
+				Messenger.Broadcast(Messages.END_BOSS_CONTINUE);
 			}
 			return;
 		}, base.gameObject);
