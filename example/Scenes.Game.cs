@@ -40,7 +40,10 @@ public static partial class Scenes
         Game game = root.Add<Game>("_camGame", background, "_loadScreen", load.GetComponent<LoadScreen>(), "_playerObject", player, "_playerUI", hud);
 
         AddDrops(_allDrops, _prefabManager, player, hud, _enemyTypes);
+        AddChests(_allDrops, _prefabManager, hud, _enemyTypes);
+        AddDragonEggs(_allDrops, _enemyTypes);
         AddDeathMenu(hud, player);
+        AddLevelUp(hud, player);
         AddAds(_prefabManager.GetComponentInChildren<GameAds>(), hud);
         AddPresentation(game, _prefabManager);
         _prefabManager.GetComponent<EnemyFactory>().Set("_enemies", _enemyTypes.ToArray());

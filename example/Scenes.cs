@@ -78,6 +78,9 @@ public static partial class Scenes
 
     // Prefabs, while Register runs (each is inert; add components and children as the editor would).
     static partial void AddDrops(Drop_Holder allDrops, GameObject prefabManager, PlayerBehaviour player, UIPlayer hud, List<EnemyFactory.EType> enemies);
+    static partial void AddChests(Drop_Holder allDrops, GameObject prefabManager, UIPlayer hud, List<EnemyFactory.EType> enemies);
+    static partial void AddDragonEggs(Drop_Holder allDrops, List<EnemyFactory.EType> enemies);
+    static partial void AddLevelUp(UIPlayer hud, PlayerBehaviour player);
     static partial void AddDragons(List<PlayerFamiliar> familiars, GameObject dragonMenu);
     // EnemyFactory keeps one prefab per EnemyType (Ghost is the test level's): each area adds its own types.
     static partial void AddEnemies(List<EnemyFactory.EType> enemies, List<EnemyWaveManager> waveSets);
