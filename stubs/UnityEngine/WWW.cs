@@ -16,6 +16,7 @@ namespace UnityEngine
         private volatile bool _isDone;
         private string _text = string.Empty;
         private string _error;
+        private readonly Task _post;
 
         public WWW(string url, WWWForm form)
         {
@@ -24,10 +25,11 @@ namespace UnityEngine
             {
                 url = server.TrimEnd('/') + url.Substring(ScoresHost.Length);
             }
-            Task.Run(() => Post(url, form));
+            _post = Task.Run(() => Post(url, form));
         }
 
-        public bool isDone { get { return _isDone; } }
+        // The host's frames outrun the clock, so a frame that asks waits for the answer (at most the client's timeout).
+        public bool isDone { get { _post.Wait(); return _isDone; } }
 
         // The response body; empty until done or on failure.
         public string text { get { return _isDone ? _text : string.Empty; } }
