@@ -118,14 +118,17 @@ public static partial class Scenes
         Button spell = Btn(hud, "Spell", "Charge");
         GameObject shoot = Obj("Shoot", hud);
         ShootSlider shootSlider = shoot.Add<ShootSlider>("_slider", shoot.Add<UISlider>("value", 0.5f), "_shootButton", shoot.Add<Button>(), "_heightAdjust", 1f);
+        shoot.Add<ShootSliderIdleUpdate>("_shootSlider", shootSlider);
         Btn(hud, "Pause", "II").gameObject.Add<PauseButton>();
 
         GameObject waves = Obj("Waves", hud);
         waves.Add<UIWaveCounter>("_label", Label(waves, "WaveCount", "0"));
+        waves.Add<TutorialActivate>("_sprite", waves.Add<UISprite>());
         GameObject popup = Obj("WavePopup", hud);
         popup.Add<UIWavePopup>("_label", Label(popup, "WaveTitle", ""), "_anim", Anim(popup, "Drop", 0.25f));
         GameObject countdown = Obj("Countdown", hud);
         countdown.Add<UIWaveCountdown>("_label", Label(countdown, "CountdownLabel", ""), "_anim", Anim(countdown, "Drop", 0.25f));
+        BossBanner(hud);
 
         GameObject pause = Obj("PauseMenu", hud);
         Label(pause, "PauseTitle", "Paused");

@@ -19,6 +19,7 @@ public static partial class Scenes
         MenuButton(ui, "Stats", MiniMenu.StatsMenu);
         MenuButton(ui, "Options", MiniMenu.OptionsMenu);
         SfxBtn(ui, "Leaderboards").gameObject.Add<MiniMenuOpenLBButton>();
+        SfxBtn(ui, "Workbench").gameObject.Add<LoadLevelButton>("_levels", Levels.Game_Workscene);
         AddProfiles(ui);
     }
 

@@ -14,7 +14,7 @@ public class BattleZone : MonoBehaviour {
 
 	private void Awake() {
 		for (int i = 0; i < _spawners.Length; i++) {
-			_spawners[i].InitTD(gameObject);
+			_spawners[i].InitTD(TimerManager.TimerManagerGO);
 		}
 	}
 

@@ -60,7 +60,7 @@ public class Magnet : MonoBehaviour
   {
     Drop d = other.gameObject.GetComponent<Drop>();
     // Pulled stops two magnets from claiming and listening to the same drop.
-    if(d._pickUpType == _pickupType && d.Pulled == false)
+    if(d != null && d._pickUpType == _pickupType && d.Pulled == false)
     {
       d.OnDropDisposed += OnCoinDisposed;
       d.Pulled = true;

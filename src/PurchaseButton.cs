@@ -27,11 +27,14 @@ public class PurchaseButton : MonoBehaviour {
 	[SerializeField]
 	private Color _btnColor = Color.white;
 
-	//Stat added per level; the window shows values divided by _divisor (if above 0) with _unit
+	//Stat added per level, on top of _baseAmount held from level 0 (the gold cap's starting purse);
+	//the window shows values divided by _divisor (if above 0) with _unit
 	[SerializeField]
 	private StatType _stat;
 	[SerializeField]
 	private int _statAmount = 1;
+	[SerializeField]
+	private int _baseAmount;
 	[SerializeField]
 	private float _divisor;
 	[SerializeField]
@@ -98,7 +101,7 @@ public class PurchaseButton : MonoBehaviour {
 	/// </summary>
 	public void LoadAttribute() {
 		_level = UserData.Instance.LoadAttributeLevel(_attributeName);
-		UserData.Instance.SkillAttributes.AddItemAttribute(_stat, _statAmount * _level);
+		UserData.Instance.SkillAttributes.AddItemAttribute(_stat, _baseAmount + _statAmount * _level);
 	}
 
 	public void Refresh() {

@@ -59,7 +59,7 @@ public class VideoAdBonusDisplay : MonoBehaviour
             GameAds.ShowAd();
     }
 
-    private void OnConnectionFailed() {}
+    private void OnConnectionFailed() { _rewardText.text = "Can't connect"; }
 
     /// <summary>
     /// Stores the latest reward and whether it was earned; the panel refreshes right away if it is

@@ -1,0 +1,128 @@
+// Jobs J9, J10, J18: the player is hurt and dies, the death menu, the rewarded video ad.
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+public class DeathJobTests
+{
+    // In-process: the start's scenes, Bob in Game with the dragon (GameAds' run-once wiring cleared).
+    static PlayerBehaviour Start()
+    {
+        Rig.Fresh();
+        foreach (string f in new[] { "GameAds._hasInstance", "GameAds._isPlayingAd", "GameSpawner._gameSpawned", "GameSpawner._gamePrefabMgrSpawned",
+            "GameObjectFactory._factoryInitialized", "GameObjectFactory._isInitializing" })
+            Static(f).SetValue(null, false);
+        foreach (string f in new[] { "GameObjectFactory._activeGameObjects", "GameObjectFactory._inactiveGameObjects" })
+            ((System.Collections.IDictionary)Static(f).GetValue(null)).Clear();
+        Scenes.Register();
+        Host.LoadScene("Menu");
+        Type(Play.ToGame);
+        return PlayerBehaviour.Instance;
+    }
+
+    static FieldInfo Static(string name)
+    {
+        string[] n = name.Split('.');
+        return typeof(GameAds).Assembly.GetType(n[0]).GetField(n[1], BindingFlags.Static | BindingFlags.NonPublic);
+    }
+
+    // The commands' screens, one a string.
+    static string[] Type(string commands)
+    {
+        StringWriter output = new StringWriter();
+        foreach (string line in commands.Split('\n')) Commands.Run(line, output);
+        return output.ToString().Split("scene: ");
+    }
+
+    [Fact]
+    public void HitsAreDodgedOrLowerHealthAndCheatDeathRevivesOnce()
+    {
+        PlayerBehaviour p = Start();
+        p.AddStatBonus(StatType.Evade, 999, -1);
+        p.Damage(5, PopTextType.Damage);
+        string[] dodged = Type("screen\nwait 1.1");
+        p.AddStatBonus(StatType.Evade, -999, -1);
+        p.AddStatBonus(StatType.CheatDeath, 100, -1);
+        p.Damage(5, PopTextType.Damage);
+        p.Damage(5, PopTextType.Damage); // while it flickers
+        string[] hit = Type("screen\nwait 1.1");
+        p.Damage(100, PopTextType.Damage);
+        string[] revive = Type("wait 5.1\nscreen\nwait 6\nscreen");
+        Assert.Contains("PopEvade(Clone): Lucky!", dodged[1]);
+        Assert.Contains("HealthLabel: 20/20", dodged[1]);
+        Assert.Contains("HealthLabel: 15/20", hit[1]);
+        Assert.Contains("PopRevive(Clone): 1UP", revive[1]);
+        Assert.Contains("HealthLabel: 2/20", revive[2]);
+        Assert.DoesNotContain("DeathTitle", revive[2]);
+    }
+
+    [Fact]
+    public void EnemiesKillThePlayerAndTheDragonKeepsTheRunsWaves()
+    {
+        string prefs = Path.GetTempFileName();
+        string[] s = Play.Run(Play.ToGame + string.Concat(Enumerable.Repeat("wait 5\nscreen\npress DeathQuit\n", 20)) + "wait 2\nscreen", prefs).Split("scene: ");
+        string death = s.First(x => x.Contains("DeathTitle: Game over"));
+        Assert.Matches("HealthLabel: 1[0-9]/20", s[1] + s[2]);
+        Assert.Contains("HealthLabel: 0/20", death);
+        Assert.Contains("DeathRestart: Restart", death);
+        Assert.StartsWith("Menu", s.Last());
+        string waves = Regex.Match(death, @"WaveCount: (\d+)").Groups[1].Value;
+        Assert.Contains("BestWave0: " + waves + "\n", Play.Run("press Play\nwait 0.5\nscreen", prefs));
+    }
+
+    // A run that reached wave 5 ends; the offer is pressed, then the next run starts.
+    static string[] DieAtWave5PressTheOfferAndPlayAgain()
+    {
+        Start();
+        EnemyManager.WaveNum = 5;
+        PlayerBehaviour.Instance.Damage(100, PopTextType.Damage);
+        return Type("wait 6\nscreen\npress AdWatch\nwait 0.5\nscreen\npress DeathRestart\npress Go\nwait 4\nscreen");
+    }
+
+    [Fact]
+    public void AWatchedVideoDropsTheRewardInTheNextRun()
+    {
+        string[] s = DieAtWave5PressTheOfferAndPlayAgain();
+        Assert.Contains("AdWatch: Watch", s[1]);
+        Assert.Contains("AdText: Reward", s[2]);
+        Assert.Contains("ItemBannerName: ", s[3]);
+    }
+
+    [Fact]
+    public void ASkippedVideoEarnsNothing()
+    {
+        Advertisement.StandInResult = ShowResult.Skipped;
+        try
+        {
+            string[] s = DieAtWave5PressTheOfferAndPlayAgain();
+            Assert.Contains("AdWatch: Watch", s[2]);
+            Assert.DoesNotContain("ItemBannerName", s[3]);
+        }
+        finally
+        {
+            Advertisement.StandInResult = ShowResult.Finished;
+        }
+    }
+
+    [Fact]
+    public void AnOfferPressedWithNoAdReadySaysItCantConnect()
+    {
+        Start();
+        EnemyManager.WaveNum = 5;
+        PlayerBehaviour.Instance.Damage(100, PopTextType.Damage);
+        Type("wait 6");
+        Advertisement.StandInReady = false;
+        try
+        {
+            Assert.Contains("AdText: Can't connect", Type("press AdWatch\nscreen")[1]);
+        }
+        finally
+        {
+            Advertisement.StandInReady = true;
+        }
+    }
+}

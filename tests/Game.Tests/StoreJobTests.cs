@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+using Xunit;
+
+// Jobs J19, J20, J21 typed from the start, as a player would, read off `screen`: the skill store, the dragons, the stats screen.
+public class StoreJobTests
+{
+    // The dragon run until a level up or two (skill points), then back to the menu.
+    const string LevelUp = Play.ToGame + "drag Shoot 0.75\npress Shoot\nwait 25\npress Pause\npress Quit\npress Confirm\nwait 3\n";
+
+    // Split where a line starts with the scene's name (a label may hold "scene: " too, e.g. "Workscene: Workscene").
+    static string[] Screens(string output)
+    {
+        return Regex.Split(output, "^scene: ", RegexOptions.Multiline);
+    }
+
+    static int Points(string screen)
+    {
+        return int.Parse(Regex.Match(screen, @"SkillPoints: (\d+)").Groups[1].Value);
+    }
+
+    // What an earlier run left in the save: a value under the start's save key (example/Scenes.Menu.cs).
+    static void Saved(string prefs, string key, int value)
+    {
+        Host.Reset();
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+        ObscuredPrefs.SetNewCryptoKey("example-key");
+        ObscuredPrefs.SetInt(key, value);
+        ObscuredPrefs.Save();
+    }
+
+    [Fact]
+    public void SkillLevelsAreBoughtSoldAndResetAndReachTheNextRun()
+    {
+        string[] s = Screens(Play.Run(LevelUp + "press Skills\nwait 1\nscreen\npress StoreBuy\nscreen\npress StoreSell\nscreen\npress StoreBuy\npress StoreBuy\n" +
+            "press StoreReset\npress Confirm\nscreen\npress SkillCrit\npress StoreBuy\nscreen\npress SkillXP\nscreen\n" +
+            "press SkillHealth\npress StoreBuy\npress SkillsClose\nwait 0.5\npress Play\nwait 0.5\npress Go\nwait 3\nscreen"));
+        int points = Points(s[1]);
+        Assert.InRange(points, 5, 14);
+        Assert.Contains("SkillLevel: 0/3", s[1]);
+        Assert.Contains("SkillLevel: 1/3", s[2]);
+        Assert.Equal(points - 1, Points(s[2]));
+        Assert.Contains("SkillLevel: 0/3", s[3]);
+        Assert.Equal(points, Points(s[3]));
+        Assert.Contains("SkillLevel: 0/3", s[4]);
+        Assert.Equal(points, Points(s[4]));
+        // Critical has one level: bought, it is maxed; Experience costs more than the points.
+        Assert.Contains("SkillNext: Max", s[5]);
+        Assert.DoesNotContain("StoreBuy: Buy", s[5]);
+        Assert.Contains("SkillPrice: 15", s[6]);
+        Assert.DoesNotContain("StoreBuy: Buy", s[6]);
+        Assert.Contains("HealthLabel: 22/22", s[7]);
+    }
+
+    [Fact]
+    public void AnUnlockedDragonIsPickedAndTheNextRunShootsItsBullets()
+    {
+        string prefs = Path.GetTempFileName();
+        Play.Run(Play.ToGame, prefs);
+        // The run found Frost's egg: dragon 1 unlocked for player 0.
+        Saved(prefs, "DUL_10", 1);
+        string[] s = Screens(Play.Run("press Play\nwait 0.5\npress Dragon1\nscreen\npress Go\nwait 3\ndrag Shoot 0.75\npress Shoot\n" +
+            string.Concat(Enumerable.Repeat("wait 0.5\nscreen\n", 20)), prefs));
+        Assert.Contains("DragonName: Frost", s[1]);
+        string run = string.Concat(s.Skip(2));
+        Assert.Contains("PopDamage(Clone): 15", run);
+        Assert.DoesNotContain("PopDamage(Clone): 10\n", run);
+    }
+
+    [Fact]
+    public void StatsPageThroughTheDragonsAndItemsShowTheirStateAndDescription()
+    {
+        string prefs = Path.GetTempFileName();
+        // A run picked up Venom (item 0, id 0) for player 0: new.
+        Saved(prefs, "IS_00", (int)ItemUnlockedStatus.New);
+        string[] s = Screens(Play.Run("press Stats\nwait 1\nscreen\npress StatsNext\nscreen\npress StatsNext\nscreen\npress Item0\nscreen\npress Item1\nscreen", prefs));
+        Assert.Contains("StatsDragon: Overall", s[1]);
+        Assert.Contains("Item0New: New", s[1]);
+        Assert.Contains("Item1Locked: Locked", s[1]);
+        Assert.Contains("StatsDragon: Ember", s[2]);
+        Assert.Contains("StatsDragon: Locked", s[3]);
+        Assert.Contains("StatsItemName: Venom", s[4]);
+        Assert.DoesNotContain("Item0New", s[4]);
+        Assert.DoesNotContain("Item0Locked", s[4]);
+        Assert.Contains("StatsItemName: ???", s[5]);
+    }
+}
