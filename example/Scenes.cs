@@ -27,6 +27,8 @@ public static partial class Scenes
 
     public static void Register()
     {
+        _enemyTypes.Clear();
+        _waveSets.Clear();
         RegisterResources();
         _prefabManager = PrefabManager();
         _game = GamePrefab();

@@ -112,6 +112,7 @@ namespace UnityEngine
             Application.Reset();
             Input.Reset();
             Time.Reset();
+            Random.Reset();
             FrameTime = 1f / 60f;
             SetScreen(960, 640);
         }

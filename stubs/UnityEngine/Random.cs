@@ -3,9 +3,16 @@ namespace UnityEngine
 {
     public static class Random
     {
-        static System.Random s_source = new System.Random();
+        // A host setting: with UNITY_RANDOM_SEED set, every run (and every Host.Reset) draws the same numbers.
+        static System.Random s_source = NewSource();
 
-        internal static void InitState(int seed) { s_source = new System.Random(seed); }
+        internal static void Reset() { s_source = NewSource(); }
+
+        static System.Random NewSource()
+        {
+            int seed;
+            return int.TryParse(System.Environment.GetEnvironmentVariable("UNITY_RANDOM_SEED"), out seed) ? new System.Random(seed) : new System.Random();
+        }
 
         // 0..1, both ends included.
         public static float value { get { return (float)(s_source.Next(0, 0x1000001) / (double)0x1000000); } }
