@@ -61,6 +61,9 @@ public class AudioSourceMusic
 
     public void Stop()
     {
+        // A stopped track stays silent until its volume is set again (a level load only resets
+        // the pause ducking).
+        _volumeSet = 0;
         _audioSource.Stop();
     }
 

@@ -10,7 +10,7 @@ using Xunit;
 public class DeathJobTests
 {
     // In-process: the start's scenes, Bob in Game with the dragon (GameAds' run-once wiring cleared).
-    static PlayerBehaviour Start()
+    internal static PlayerBehaviour Start()
     {
         Rig.Fresh();
         foreach (string f in new[] { "GameAds._hasInstance", "GameAds._isPlayingAd", "GameSpawner._gameSpawned", "GameSpawner._gamePrefabMgrSpawned",
@@ -31,7 +31,7 @@ public class DeathJobTests
     }
 
     // The commands' screens, one a string.
-    static string[] Type(string commands)
+    internal static string[] Type(string commands)
     {
         StringWriter output = new StringWriter();
         foreach (string line in commands.Split('\n')) Commands.Run(line, output);
