@@ -14,7 +14,6 @@ namespace UnityEngine
         internal static LogCallback s_logCallback;
 
         public static string loadedLevelName { get; internal set; } = "";
-        public static int loadedLevel { get; internal set; } = -1;
         public static bool isLoadingLevel { get; internal set; }
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -40,7 +39,6 @@ namespace UnityEngine
         {
             s_logCallback = null;
             loadedLevelName = "";
-            loadedLevel = -1;
             isLoadingLevel = false;
             targetFrameRate = -1;
             internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

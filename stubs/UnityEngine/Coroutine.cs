@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour m_owner;
         internal bool m_done;
-        internal bool m_isInvoke;
         private readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         private object m_wait;
         private bool m_suspended;

@@ -318,7 +318,6 @@ namespace UnityEngine
             ProcessDestroys();
             int index = SceneOrder.IndexOf(name);
             Application.loadedLevelName = name;
-            Application.loadedLevel = index;
             Building = true;
             try
             {

@@ -26,8 +26,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
 
-        public bool CompareTag(string value) { return tag == value; }
-
         // An object under a prefab root is inert: no messages, not found, kept by level loads.
         internal bool IsPrefab { get { return m_transform.root.gameObject.m_isPrefab; } }
         internal bool IsLive { get { return !m_destroyed && !IsPrefab; } }

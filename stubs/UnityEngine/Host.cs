@@ -10,12 +10,6 @@ namespace UnityEngine
         // Seconds of unscaled time per frame.
         public static float FrameTime { get; set; } = 1f / 60f;
 
-        public static NetworkReachability Reachability
-        {
-            get { return Application.internetReachability; }
-            set { Application.internetReachability = value; }
-        }
-
         // The builder creates the scene's objects; they get Awake/OnEnable once it returns. Index = registration order.
         public static void RegisterScene(string name, Action build)
         {
@@ -69,8 +63,6 @@ namespace UnityEngine
 
         // The key is down and held during the next frame.
         public static void PressKey(KeyCode key) { Input.Press(key); }
-
-        public static void SetMouse(Vector3 position) { Input.mousePosition = position; }
 
         // Application.LoadLevel, then a frame so that the load happens.
         public static void LoadScene(string name)

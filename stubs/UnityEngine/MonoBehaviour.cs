@@ -25,32 +25,10 @@ namespace UnityEngine
             return c;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.m_done = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine c in Engine.Coroutines)
-            {
-                if (c.m_owner == this && !c.m_isInvoke) c.m_done = true;
-            }
-        }
-
         // Calls the method by name after time seconds (scaled time).
         public void Invoke(string methodName, float time)
         {
-            Coroutine c = StartCoroutine(InvokeAfter(methodName, time));
-            if (c != null) c.m_isInvoke = true;
-        }
-
-        public void CancelInvoke()
-        {
-            foreach (Coroutine c in Engine.Coroutines)
-            {
-                if (c.m_owner == this && c.m_isInvoke) c.m_done = true;
-            }
+            StartCoroutine(InvokeAfter(methodName, time));
         }
 
         private IEnumerator InvokeAfter(string methodName, float time)

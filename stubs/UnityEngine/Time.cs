@@ -12,16 +12,12 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 1f / 60f;
         public static float timeScale { get; set; } = 1f;
         public static float time { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame()
         {
             frameCount++;
-            unscaledDeltaTime = Host.FrameTime;
-            realtimeSinceStartup += unscaledDeltaTime;
-            s_deltaTime = unscaledDeltaTime * timeScale;
+            s_deltaTime = Host.FrameTime * timeScale;
             time += s_deltaTime;
             s_fixedAccumulator += s_deltaTime;
         }
@@ -43,8 +39,6 @@ namespace UnityEngine
             fixedDeltaTime = 1f / 60f;
             timeScale = 1f;
             time = 0f;
-            unscaledDeltaTime = 0f;
-            realtimeSinceStartup = 0f;
             frameCount = 0;
         }
     }

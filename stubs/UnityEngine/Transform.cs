@@ -44,10 +44,6 @@ namespace UnityEngine
             }
         }
 
-        public int childCount { get { return m_children.Count; } }
-
-        public Transform GetChild(int index) { return m_children[index]; }
-
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
         #endregion
@@ -119,8 +115,6 @@ namespace UnityEngine
             Vector3 p = ReferenceEquals(m_parent, null) ? point : m_parent.InverseTransformPoint(point);
             return Divide(Quaternion.Inverse(m_localRotation) * (p - m_localPosition), m_localScale);
         }
-
-        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         // Component-wise a / b, with 0 where b is 0.
         private static Vector3 Divide(Vector3 a, Vector3 b)
