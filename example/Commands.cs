@@ -15,6 +15,7 @@ public static class Commands
         string[] parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
         if (parts.Length == 0) return true;
         string arg = parts.Length > 1 ? parts[1] : "";
+        Host.RunStarts();
         switch (parts[0])
         {
             case "wait":

@@ -61,7 +61,7 @@ public static partial class Scenes
 
     /// <summary>
     /// A scene the player plays in: the spawner, the game camera (tagged MainCamera) and the spawn
-    /// point. The skill menu is loaded for the run, as its Store applies the bought skills.
+    /// point. The skill menu is loaded for the level, as its Store applies the bought skills.
     /// </summary>
     private static Level GameLevel()
     {

@@ -3,10 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Router for the mini menus. Each menu is a prefab in Resources named after its MiniMenu value,
-/// with a MenuSkill on its root. LoadMiniMenu creates it once per run and keeps it across scene
-/// loads, as ConfirmBox does, so the Store inside the skill menu wakes (and loads the skill
-/// attributes) only once. Listeners are kept per MiniMenu value, so they may subscribe before their
-/// menu is loaded. Fades run on a TimeDelay, which keeps counting while the game is paused.
+/// with a MenuSkill on its root. LoadMiniMenu creates it once per scene, so a menu opened after a
+/// level load is set up from the saved data as it is then. Listeners are kept per MiniMenu value,
+/// so they may subscribe before their menu is loaded. Fades run on a TimeDelay, which keeps counting while the game is paused.
 /// </summary>
 public class MenuSkill : MonoBehaviour {
 	#region Static
@@ -16,8 +15,7 @@ public class MenuSkill : MonoBehaviour {
 	private static bool _initialized = false;
 
 	/// <summary>
-	/// Once per run: menus outlive scene loads, so every open menu closes when a level starts
-	/// loading.
+	/// Once per run: every open menu closes when a level starts loading.
 	/// </summary>
 	public static void Init() {
 		if(!_initialized) {
@@ -27,13 +25,12 @@ public class MenuSkill : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Creates the menu from its Resources prefab, hidden, unless this run already has it.
+	/// Creates the menu from its Resources prefab, hidden, unless this scene already has it.
 	/// </summary>
 	public static void LoadMiniMenu(MiniMenu miniMenu) {
 		int i = (int)miniMenu;
 		if(_menus[i] == null) {
 			GameObject menuObj = (GameObject)Instantiate(Resources.Load(miniMenu.ToString()));
-			DontDestroyOnLoad(menuObj);
 
 			_menus[i] = menuObj.GetComponent<MenuSkill>();
 			_menus[i]._miniMenu = miniMenu;

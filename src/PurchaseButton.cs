@@ -96,12 +96,13 @@ public class PurchaseButton : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Reads the saved level and adds what it grants to the skill attributes, which the Store
-	/// clears before reloading.
+	/// Reads the saved level and sets its stat in the skill attributes to what that level grants,
+	/// so a skill menu made again in a later scene doesn't add it twice.
 	/// </summary>
 	public void LoadAttribute() {
 		_level = UserData.Instance.LoadAttributeLevel(_attributeName);
-		UserData.Instance.SkillAttributes.AddItemAttribute(_stat, _baseAmount + _statAmount * _level);
+		StatBonus skills = UserData.Instance.SkillAttributes;
+		skills.AddItemAttribute(_stat, _baseAmount + _statAmount * _level - skills.GetStat(_stat).Value);
 	}
 
 	public void Refresh() {

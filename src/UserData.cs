@@ -398,7 +398,8 @@ public class UserData : MonoBehaviour
         return _familiars.CheckDragonUnlocked(dragonNum);
     }
     /// <summary>
-    /// Totals are added for every stat of the run, but per-creature and overall bests change only
+    /// Totals are added for every stat of the run (a game, and a death if it ended in one: the run
+    /// holds the creature's running count of those), but per-creature and overall bests change only
     /// when beaten. Runs with a locked selected creature are ignored.
     /// </summary>
     private void SaveDragonScore(PlayerGameStats stats)
@@ -428,7 +429,7 @@ public class UserData : MonoBehaviour
                         }
                     }
                 }
-                AddGameStat(GSTSort.Total, stat, stats.GetStat(stat));
+                AddGameStat(GSTSort.Total, stat, (stat == GameStatType.GamesPlayed || stat == GameStatType.Deaths) ? Mathf.Min(stats.GetStat(stat), 1) : stats.GetStat(stat));
             }
         }
     }

@@ -55,7 +55,7 @@ namespace UnityEngine
             AnimationState state = GetState(animation);
             if (state == null)
             {
-                Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
+                Debug.LogWarning(name + ": no clip named " + animation + " to play");
                 return false;
             }
             foreach (AnimationState s in States().Values)

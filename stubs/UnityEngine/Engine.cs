@@ -136,12 +136,7 @@ namespace UnityEngine
         {
             Input.BeginFrame();
             Time.BeginFrame();
-            foreach (MonoBehaviour b in Behaviours.ToArray())
-            {
-                if (b.m_destroyed || !b.m_onEnabled || b.m_started) continue;
-                b.m_started = true;
-                Send(b, "Start");
-            }
+            RunStarts();
             while (Time.TakeFixedStep())
             {
                 Broadcast("FixedUpdate");
@@ -166,6 +161,17 @@ namespace UnityEngine
             EndOfFrame();
         }
 
+        // Start for every enabled script that hasn't had it: before a frame, and before a touch reaches the scripts.
+        internal static void RunStarts()
+        {
+            foreach (MonoBehaviour b in Behaviours.ToArray())
+            {
+                if (b.m_destroyed || !b.m_onEnabled || b.m_started) continue;
+                b.m_started = true;
+                Send(b, "Start");
+            }
+        }
+
         private static void Broadcast(string message)
         {
             foreach (MonoBehaviour b in Behaviours.ToArray())
@@ -178,7 +184,6 @@ namespace UnityEngine
         {
             ProcessDestroys();
             if (PendingLevel != null) LoadPendingLevel();
-            PlayerPrefs.SaveIfChanged();
             Objects.RemoveAll(g => g.m_destroyed);
             Behaviours.RemoveAll(b => b.m_destroyed);
             Coroutines.RemoveAll(c => c.m_done);

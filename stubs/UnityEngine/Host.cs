@@ -61,6 +61,9 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Engine.Step();
         }
 
+        // Start for the scripts that haven't had it yet: the host runs it before a command's input reaches the game, as touches only arrive after start-up.
+        public static void RunStarts() { Engine.RunStarts(); }
+
         // The key is down and held during the next frame.
         public static void PressKey(KeyCode key) { Input.Press(key); }
 
@@ -81,8 +84,6 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour b in go.GetComponents<MonoBehaviour>()) Engine.Send(b, method);
         }
-
-        public static void Pause(bool paused) { Engine.SendToAll("OnApplicationPause", paused); }
 
         public static void Focus(bool focused) { Engine.SendToAll("OnApplicationFocus", focused); }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.PlayerPrefs): typed key/values kept in a text file (env PLAYERPREFS_FILE, default PlayerPrefs.txt), one "type<TAB>key<TAB>value" line each, escaped.
+// Stand-in for the Unity engine (UnityEngine.PlayerPrefs): typed key/values kept in a text file (env PLAYERPREFS_FILE, default PlayerPrefs.txt), one "type<TAB>key<TAB>value" line each, escaped; written on Save() and when the program quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,7 +10,6 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private static Dictionary<string, object> s_values;
-        private static bool s_changed;
 
         private static string FilePath
         {
@@ -40,7 +39,6 @@ namespace UnityEngine
         public static void DeleteAll()
         {
             Values.Clear();
-            s_changed = true;
         }
 
         public static void Save()
@@ -55,7 +53,6 @@ namespace UnityEngine
                 text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
             }
             File.WriteAllText(FilePath, text.ToString());
-            s_changed = false;
         }
 
         // Stored as another type, a key reads as the default (as in Unity).
@@ -68,18 +65,11 @@ namespace UnityEngine
         private static void Set(string key, object value)
         {
             Values[key] = value;
-            s_changed = true;
         }
 
-        internal static void SaveIfChanged()
-        {
-            if (s_changed) Save();
-        }
-
-        // Saves what changed, then forgets the values so that the file (maybe another one) is read again.
+        // Forgets what wasn't saved, as a killed program does, so that the file (maybe another one) is read again.
         internal static void Reset()
         {
-            SaveIfChanged();
             s_values = null;
         }
 

@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine.Transform): position, rotation and scale in a parent/child hierarchy; world = parent * (translate * rotate * scale) of the local values.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 m_localPosition = Vector3.zero;
         internal Quaternion m_localRotation = Quaternion.identity;
@@ -43,8 +42,6 @@ namespace UnityEngine
                 return t;
             }
         }
-
-        public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
 
         #endregion
 

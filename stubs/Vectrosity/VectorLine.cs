@@ -33,10 +33,6 @@ namespace Vectrosity
 			get { return (_lineType == LineType.Continuous) ? System.Math.Max(points3.Length - 1, 0) : points3.Length / 2; }
 		}
 
-		// The colour and width of each segment, as last set.
-		public Color32[] colors { get { return _colors; } }
-		public float[] widths { get { return _widths; } }
-
 		public void SetColor(Color32 color)
 		{
 			for (int i = 0; i < _colors.Length; ++i) _colors[i] = color;

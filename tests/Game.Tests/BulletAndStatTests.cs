@@ -1,38 +1,17 @@
 using System;
-using UnityEngine;
+using System.Linq;
 using Xunit;
 
 public class BulletAndStatTests
 {
     [Fact]
-    public void PlayerGunBulletDamagesEnemyByItsDamageAndMoreOnCrit()
+    public void ACriticalHitDoublesTheDragonsBulletDamage()
     {
-        Rig.Fresh();
-        Rig.Camera();
-        Bullet bullet = Rig.BulletPrefab(10);
-        Rig.BulletFactory(bullet);
-
-        // The player's gun as PlayerBehaviour.PlayerStart sets it up: its bullets carry the totals.
-        GameObject go = new GameObject("Gun");
-        go.SetActive(false);
-        Gun_Standard gun = go.AddComponent<Gun_Standard>();
-        Host.SetField(gun, "_defaultBullet", bullet);
-        Host.SetField(gun, "_shooter", BulletShooter.Player);
-        go.SetActive(true);
-        StatBonus totals = new StatBonus();
-        gun.ApplyAttributes(totals);
-        gun.SaveBulletStats = true;
-
-        Abstract_Enemy enemy = Rig.Enemy(new Vector3(1.5f, 0f, 0f), 100);
-
-        gun.FireBullet();
-        Host.Run(0.2f);
-        Assert.Equal(90f, enemy.g_currentHealth);
-
-        totals.AddItemAttribute(StatType.CritChance, 100);
-        gun.FireBullet();
-        Host.Run(0.2f);
-        Assert.Equal(70f, enemy.g_currentHealth);
+        // In Game with the dragon (10 a bullet); every shot a crit from here on.
+        DeathJobTests.Start().AddStatBonus(StatType.CritChance, 100, -1);
+        string output = string.Concat(DeathJobTests.Type("drag Shoot 0.75\npress Shoot\n" + string.Concat(Enumerable.Repeat("wait 0.5\nscreen\n", 20))));
+        Assert.Contains("PopCritical(Clone): 20", output);
+        Assert.DoesNotContain("PopDamage(Clone): 10\n", output);
         Assert.Empty(Rig.Errors);
     }
 

@@ -72,20 +72,25 @@ public class StoreJobTests
     }
 
     [Fact]
-    public void StatsPageThroughTheDragonsAndItemsShowTheirStateAndDescription()
+    public void StatsShowTheRunsItemsAndGamesAndPageThroughTheDragonsAndItems()
     {
-        string prefs = Path.GetTempFileName();
-        // A run picked up Venom (item 0, id 0) for player 0: new.
-        Saved(prefs, "IS_00", (int)ItemUnlockedStatus.New);
-        string[] s = Screens(Play.Run("press Stats\nwait 1\nscreen\npress StatsNext\nscreen\npress StatsNext\nscreen\npress Item0\nscreen\npress Item1\nscreen", prefs));
-        Assert.Contains("StatsDragon: Overall", s[1]);
-        Assert.Contains("Item0New: New", s[1]);
-        Assert.Contains("Item1Locked: Locked", s[1]);
-        Assert.Contains("StatsDragon: Ember", s[2]);
-        Assert.Contains("StatsDragon: Locked", s[3]);
-        Assert.Contains("StatsItemName: Venom", s[4]);
-        Assert.DoesNotContain("Item0New", s[4]);
-        Assert.DoesNotContain("Item0Locked", s[4]);
-        Assert.Contains("StatsItemName: ???", s[5]);
+        // Opened before the runs, then after three games that found Venom (item 0).
+        string quit = "drag Shoot 0.75\npress Shoot\nwait 5\npress Pause\npress Quit\npress Confirm\nwait 2\n";
+        string again = "press Play\nwait 0.5\npress Go\nwait 3\n" + quit;
+        string[] s = Screens(Play.Run("press Stats\nwait 1\nscreen\npress StatsClose\nwait 1\n" + Play.ToGame + quit + again + again +
+            "press Stats\nwait 1\nscreen\npress StatsNext\nscreen\npress StatsNext\nscreen\npress Item0\nscreen\npress Item1\nscreen"));
+        Assert.Contains("Item0Locked: Locked", s[1]);
+        Assert.Contains("StatsDragon: Overall", s[2]);
+        Assert.Contains("Games: 3\n", s[2]);
+        Assert.Matches("Kills: [1-9]", s[2]);
+        Assert.Contains("Item0New: New", s[2]);
+        Assert.Contains("Item1Locked: Locked", s[2]);
+        Assert.Contains("StatsDragon: Ember", s[3]);
+        Assert.Contains("Games: 3\n", s[3]);
+        Assert.Contains("StatsDragon: Locked", s[4]);
+        Assert.Contains("StatsItemName: Venom", s[5]);
+        Assert.DoesNotContain("Item0New", s[5]);
+        Assert.DoesNotContain("Item0Locked", s[5]);
+        Assert.Contains("StatsItemName: ???", s[6]);
     }
 }

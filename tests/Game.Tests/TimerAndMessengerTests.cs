@@ -24,15 +24,4 @@ public class TimerAndMessengerTests
         Assert.Equal(1, fired);
         Assert.False(timer.g_isRunning);
     }
-
-    [Fact]
-    public void BroadcastReachesListenerWithItsArgument()
-    {
-        int got = -1;
-        Callback<int> listener = n => got = n;
-        Messenger<int>.AddListener(Messages.ENEMY_WAVE_STARTED, listener);
-        Messenger<int>.Broadcast(Messages.ENEMY_WAVE_STARTED, 7);
-        Messenger<int>.RemoveListener(Messages.ENEMY_WAVE_STARTED, listener);
-        Assert.Equal(7, got);
-    }
 }

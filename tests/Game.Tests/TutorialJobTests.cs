@@ -5,10 +5,18 @@ using Xunit;
 // Jobs J24 (the tutorial) and J4 (battle zones) typed from the start, as a player would, read off `screen`.
 public class TutorialJobTests
 {
-    // A new profile: the first Play starts Tutorial_1; the egg lands 3 from the player, the walk left then right picks it
-    // up, and pausing then continuing loads Tutorial_2. Screens: the egg step, the pause step, then polls across the load.
-    const string ToTutorial2 = "press Play\npress Go\ntype Name Bob\npress Confirm\nwait 0.5\npress DragonClose\nwait 0.5\npress Play\nwait 7\nscreen\n" +
+    // A profile named in an earlier start: Play, typed first, starts Tutorial_1; the egg lands 3 from the player, the walk
+    // left then right picks it up, and pausing then continuing loads Tutorial_2. Screens: the egg step, the pause step, then
+    // polls across the load.
+    const string ToTutorial2 = "press Play\nwait 7\nscreen\n" +
         "press Left\nwait 2\nrelease Left\npress Right\nwait 4\nrelease Right\nwait 3\nscreen\npress Pause\npress Continue\n";
+
+    static string NamedProfile()
+    {
+        string prefs = Path.GetTempFileName();
+        Play.Run("press Play\npress Go\ntype Name Bob\npress Confirm\nwait 0.5", prefs);
+        return prefs;
+    }
 
     static string Polls(int n)
     {
@@ -18,7 +26,7 @@ public class TutorialJobTests
     [Fact]
     public void TutorialGoesThroughEveryStepAndResumesWhereItWasLeft()
     {
-        string prefs = Path.GetTempFileName();
+        string prefs = NamedProfile();
         string first = Play.Run(ToTutorial2 + Polls(12) + "wait 3\nscreen", prefs);
         string[] s = first.Split("scene: ");
         Assert.Contains("TutMove: Move with < and > and catch the egg the wisp drops", s[1]);
@@ -44,7 +52,7 @@ public class TutorialJobTests
     {
         // The first kill clears the starting zone; the next lies beyond the locked view's edge, and its wisp is the last.
         string output = Play.Run(ToTutorial2 + "wait 5\ndrag Shoot 0.75\npress Shoot\nwait 2\nrelease Shoot\nscreen\npress Right\nwait 4\nrelease Right\nscreen\n" +
-            "drag Shoot 0.75\npress Shoot\n" + Polls(24));
+            "drag Shoot 0.75\npress Shoot\n" + Polls(24), NamedProfile());
         string[] s = output.Split("scene: ");
         Assert.Contains("WalkOn: Walk on >>", s[3]);
         Assert.DoesNotContain("WalkOn", s[4]);
