@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class MenuAndStoreTests
+public class MiniMenuTests
 {
     [Fact]
     public void MiniMenuOpensAndClosesWhilePausedAndTellsItsListenerBothTimes()
