@@ -36,8 +36,28 @@ public static partial class Scenes
         Skill(tier1, "SkillXP", "Experience", "More experience from each kill.", StatType.XPMultiplier, 25, "%", new Color(0.3f, 0.9f, 0.4f), 15);
         GameObject tier2 = Tier(store, 5, 3f);
         Skill(tier2, "SkillSplit", "Split shot", "Bullets split on a hit.", StatType.BulletSplit, 1, "", new Color(0.5f, 0.4f, 1f), 3);
+        AddChestSkills(Tier(store, 2, 9f));
         store.Add<Store>("_pInfo", window, "_defaultSelection", health, "_selectSprite", Obj("SkillSelected", store).transform,
             "_buySellSound", SoundCommon.LightBoop);
+    }
+
+    /// <summary>
+    /// The chest skills (J7), from level 2: a key each run, discounts, the coins of a chest with
+    /// nothing for you, magic chests and how fast their price rises (Haggle needs Magic chest
+    /// first, joined to it by a line).
+    /// </summary>
+    private static void AddChestSkills(GameObject tier)
+    {
+        Color gold = new Color(0.9f, 0.7f, 0.2f);
+        Skill(tier, "SkillKey", "Key", "Each run starts with a key: it opens a chest you can't pay for.", StatType.Key, 1, "", gold, 2);
+        Skill(tier, "SkillDiscount", "Bargain", "Chests cost up to this much less.", StatType.Discount, 10, "%", gold, 1, 2);
+        Skill(tier, "SkillChestGold", "Chest gold", "A chest with nothing for you gives at least this share of its price in coins.", StatType.ChestMinGold, 50, "%", gold, 1, 2);
+        Skill(tier, "SkillChestGoldMax", "Rich chests", "...and at most this share.", StatType.ChestMaxGold, 100, "%", gold, 1, 2);
+        PurchaseButton magic = Skill(tier, "SkillMagicChest", "Magic chest", "A chance that a chest is magic: it can be bought again, for a higher price.",
+            StatType.MagicChestChance, 250, "%", gold, 1, 2, 3, 4).Set("_divisor", 10f);
+        GameObject link = Obj("HaggleLink", tier);
+        Skill(tier, "SkillHaggle", "Haggle", "A magic chest's price rises less each time it is bought.", StatType.MagicChestCostIncrease, -5, "", gold, 1)
+            .Set("_baseAmount", 10, "_requiredPurchase", magic, "_connector", link.Add<RequiredPurchaseConnector>("_sprite", link.Add<UISprite>()));
     }
 
     private static MenuSkillMinMax Mark(GameObject strip, float x)

@@ -1,16 +1,20 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
 // Job J7 typed from the start: a hunt sweeping the floor for coins until the reward chests have
 // fallen in at the countdown, then the gold chest pressed (too dear), then the cheap one (bought),
-// and a sweep that picks up the item it gave.
+// and a sweep that picks up the item it gave. A second run has the chest skills (J19, their levels
+// seeded in the save): every chest is magic and is pressed again and again.
 public class ChestJobTests
 {
-    static readonly Lazy<string[]> Screens = new Lazy<string[]>(() => Play.Run(Play.ToGame + "drag Shoot 0.75\npress Shoot\n" +
-        string.Concat(Enumerable.Repeat("press Left\nwait 0.5\nrelease Left\npress Right\nwait 1\nrelease Right\npress Left\nwait 0.5\nrelease Left\n", 18)) +
-        "screen\npress ChestBuyGold(Clone)\nscreen\npress ChestBuy(Clone)\nscreen\npress Left\nwait 1.5\nrelease Left\npress Right\nwait 3\nscreen").Split("scene: "));
+    static readonly string Hunt = Play.ToGame + "drag Shoot 0.75\npress Shoot\n" +
+        string.Concat(Enumerable.Repeat("press Left\nwait 0.5\nrelease Left\npress Right\nwait 1\nrelease Right\npress Left\nwait 0.5\nrelease Left\n", 18)) + "screen\n";
+
+    static readonly Lazy<string[]> Screens = new Lazy<string[]>(() => Play.Run(Hunt +
+        "press ChestBuyGold(Clone)\nscreen\npress ChestBuy(Clone)\nscreen\npress Left\nwait 1.5\nrelease Left\npress Right\nwait 3\nscreen").Split("scene: "));
 
     static int Cash(string screen)
     {
@@ -35,5 +39,40 @@ public class ChestJobTests
         Assert.DoesNotContain("ChestBuyMessage", after);
         Assert.Matches("ItemBannerName: (Heart|Magnet)", Screens.Value[4]);
         Assert.DoesNotContain("Exception", string.Concat(Screens.Value));
+    }
+
+    // The first chest's price, which the press reaches first.
+    static int Price(string screen)
+    {
+        return int.Parse(Regex.Match(screen, @"ChestBuyPrice: (\d+)").Groups[1].Value);
+    }
+
+    [Fact]
+    public void WithTheChestSkillsAMagicChestIsBoughtAgainForMoreThenOpensWithTheKeyAndGivesCoins()
+    {
+        string prefs = Path.GetTempFileName();
+        foreach ((string skill, int level) in new[] { ("Key", 1), ("Discount", 2), ("ChestMinGold", 1), ("ChestMaxGold", 1), ("MagicChestChance", 4), ("MagicChestCostIncrease", 1) })
+            StoreJobTests.Saved(prefs, skill + "0", level);
+        string[] s = Play.Run(Hunt + string.Concat(Enumerable.Repeat("press ChestBuy(Clone)\nwait 1\nscreen\n", 6)), prefs).Split("scene: ");
+        // Up to 20% off: 3 coins are 2.
+        Assert.Matches(@"ChestDiscount\(Clone\): -(5|10|15|20)%", s[1]);
+        Assert.Contains("ChestBuyPrice: 2\nChestBuyMessage: Buy", s[1]);
+        Assert.DoesNotContain("ChestBuyGold", s[1]);
+        // Bought: the treasure map, and 5 more coins for the next; bought again, and again dearer.
+        Assert.Equal(Cash(s[1]) - 2, Cash(s[2]));
+        Assert.Contains("ItemBannerName: Treasure map", s[2]);
+        Assert.InRange(Price(s[2]), 6, 7);
+        Assert.InRange(Price(s[3]), 10, 12);
+        // Too dear now: opened with the key, then locked.
+        Assert.Contains("ChestBuyMessage: Open", s[3]);
+        Assert.Contains("PopKey(Clone)", s[4]);
+        Assert.Contains("ChestBuyMessage: Locked", s[4]);
+        Assert.True(Cash(s[4]) >= Cash(s[3]));
+        // The map held in full, the chest gave coins instead; the map brought a third chest.
+        Assert.Contains("PopCash(Clone)", s[5]);
+        Assert.True(Cash(s[5]) > Cash(s[3]));
+        Assert.Equal(3, Regex.Matches(s[5], "ChestBuyMessage").Count);
+        Assert.Equal(Cash(s[6]), Cash(s[7]));
+        Assert.DoesNotContain("Exception", string.Concat(s));
     }
 }

@@ -24,7 +24,7 @@ public class StoreJobTests
     }
 
     // What an earlier run left in the save: a value under the start's save key (example/Scenes.Menu.cs).
-    static void Saved(string prefs, string key, int value)
+    internal static void Saved(string prefs, string key, int value)
     {
         Host.Reset();
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
@@ -38,7 +38,8 @@ public class StoreJobTests
     {
         string[] s = Screens(Play.Run(LevelUp + "press Skills\nwait 1\nscreen\npress StoreBuy\nscreen\npress StoreSell\nscreen\npress StoreBuy\npress StoreBuy\n" +
             "press StoreReset\npress Confirm\nscreen\npress SkillCrit\npress StoreBuy\nscreen\npress SkillXP\nscreen\n" +
-            "press SkillHealth\npress StoreBuy\npress SkillsClose\nwait 0.5\npress Play\nwait 0.5\npress Go\nwait 3\nscreen"));
+            "press SkillHealth\npress StoreBuy\npress SkillHaggle\nscreen\npress SkillMagicChest\npress StoreBuy\npress SkillHaggle\nscreen\n" +
+            "press SkillsClose\nwait 0.5\npress Play\nwait 0.5\npress Go\nwait 3\nscreen"));
         int points = Points(s[1]);
         Assert.InRange(points, 5, 14);
         Assert.Contains("SkillLevel: 0/3", s[1]);
@@ -53,7 +54,12 @@ public class StoreJobTests
         Assert.DoesNotContain("StoreBuy: Buy", s[5]);
         Assert.Contains("SkillPrice: 15", s[6]);
         Assert.DoesNotContain("StoreBuy: Buy", s[6]);
-        Assert.Contains("HealthLabel: 22/22", s[7]);
+        // Haggle needs Magic chest first: bought, Haggle opens.
+        Assert.Contains("SkillNeedsLevel", s[7]);
+        Assert.DoesNotContain("StoreBuy: Buy", s[7]);
+        Assert.Contains("StoreBuy: Buy", s[8]);
+        Assert.DoesNotContain("SkillNeedsLevel", s[8]);
+        Assert.Contains("HealthLabel: 22/22", s[9]);
     }
 
     [Fact]
