@@ -80,7 +80,10 @@ public static partial class Scenes
     private static GameObject Shields(string name)
     {
         GameObject shields = Prefab(name, PlayerLayer);
-        shields.Add<PlayerShields>("_randomStartAnims", new[] { Anim(Obj("Ring", shields), "Spin", 1f) });
+        GameObject shell = Obj("Shell", shields);
+        PlayerShieldEffect effect = shell.Add<PlayerShieldEffect>("_anim", Anim(shell, "Open", 0.25f), "_launchDir", Vector3.up,
+            "_launchForce", New<BrataVex.MinMaxFloatValue>("_min", 4f, "_max", 6f), "_debris", Prefab(name + "Shard").Add<FlyingDebris>("_randomRotation", Range(-360f, 360f)));
+        shields.Add<PlayerShields>("_randomStartAnims", new[] { Anim(Obj("Ring", shields), "Spin", 1f) }, "_shields", new[] { effect }, "_offset", new Vector3(0f, 1f, 0f));
         return shields;
     }
 
@@ -107,7 +110,8 @@ public static partial class Scenes
         GameObject shieldBox = Obj("ShieldContainer", shields);
         UISprite shieldBar = Obj("ShieldColour", shieldBox).Add<UISprite>();
         shields.Add<PlayerShieldsUI>("_container", shieldBox, "_countDownBar", Bar<UIProgressBar>(shieldBox, "ShieldTime", 1f),
-            "_shieldSprite", Obj("ShieldSprites", shieldBox).Add<PlayerShieldsUIShields>("_progBar", shieldBar, "_shieldOne", shieldBar, "_shieldTwo", shieldBar));
+            "_shieldSprite", Obj("ShieldSprites", shieldBox).Add<PlayerShieldsUIShields>("_progBar", shieldBar, "_shieldOne", Label(shieldBox, "ShieldOne", "I"),
+            "_shieldTwo", Label(shieldBox, "ShieldTwo", "II")));
         GameObject xp = Obj("XP", hud);
         xp.Add<UIXPDisplay>("_progress", Bar<UIProgressBar>(xp, "XPBar", 0f), "_label", Label(xp, "XPLabel", ""));
         GameObject charm = Obj("Charm", hud);

@@ -9,7 +9,7 @@ public static partial class Scenes
 
     /// <summary>
     /// The skill menu: the skill points, the info window of the picked skill (buy, sell, level,
-    /// price, the stat now and next), two tiers of skills (from level 1 and from level 5) in the
+    /// price, the stat now and next), three tiers of skills (from level 1, 2 and 5) in the
     /// scrolling strip, and the reset button.
     /// </summary>
     static partial void AddStore(GameObject skillMenu)
@@ -36,6 +36,13 @@ public static partial class Scenes
         Skill(tier1, "SkillXP", "Experience", "More experience from each kill.", StatType.XPMultiplier, 25, "%", new Color(0.3f, 0.9f, 0.4f), 15);
         GameObject tier2 = Tier(store, 5, 3f);
         Skill(tier2, "SkillSplit", "Split shot", "Bullets split on a hit.", StatType.BulletSplit, 1, "", new Color(0.5f, 0.4f, 1f), 3);
+        // Defence, from level 2: the shield after a hit, dodges, armour and a second life.
+        GameObject defence = Tier(store, 2, 0f);
+        Skill(defence, "SkillShieldTime", "Shield time", "The shield after a hit lasts longer.", StatType.ShieldTimeBonus, 100, "s", new Color(0.4f, 0.8f, 1f), 1, 1, 2).Set("_divisor", 100f);
+        Skill(defence, "SkillShieldLayers", "Shield layers", "The shield takes one more hit.", StatType.ShieldHealth, 1, "", new Color(0.3f, 0.5f, 1f), 1, 3);
+        Skill(defence, "SkillEvade", "Evade", "A chance to dodge a hit.", StatType.Evade, 100, "%", new Color(0.7f, 1f, 0.7f), 1, 2, 3).Set("_divisor", 10f);
+        Skill(defence, "SkillArmor", "Armour", "Each hit does less damage.", StatType.Armor, 1, "", new Color(0.6f, 0.6f, 0.7f), 1, 2, 3);
+        Skill(defence, "SkillExtraLife", "Extra life", "Come back once a run.", StatType.CheatDeath, 100, "%", new Color(1f, 0.5f, 0.8f), 2);
         store.Add<Store>("_pInfo", window, "_defaultSelection", health, "_selectSprite", Obj("SkillSelected", store).transform,
             "_buySellSound", SoundCommon.LightBoop);
     }

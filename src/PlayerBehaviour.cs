@@ -315,8 +315,9 @@ public class PlayerBehaviour : Hitable_Obj
 							if(g_isAlive)
 							{
 								// A surviving player gets the shield spell for the same time
-								// ShieldInvincibilityTime returns.
-								UseItemCustomTime(_playerShield, null, TempInvincibility + _totalAttributes.GetStat(StatType.ShieldTimeBonus).Value / 100f);
+								// ShieldInvincibilityTime returns; the shields are up until it ends.
+								UseItemCustomTime(_playerShield, delegate() { ActivateShields(false); }, TempInvincibility + _totalAttributes.GetStat(StatType.ShieldTimeBonus).Value / 100f);
+								ActivateShields(true);
 							}
 						}
 					}

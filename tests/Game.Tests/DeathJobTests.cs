@@ -10,7 +10,7 @@ using Xunit;
 public class DeathJobTests
 {
     // In-process: the start's scenes, Bob in Game with the dragon (GameAds' run-once wiring cleared).
-    internal static PlayerBehaviour Start()
+    internal static PlayerBehaviour Start(string commands = Play.ToGame)
     {
         Rig.Fresh();
         foreach (string f in new[] { "GameAds._hasInstance", "GameAds._isPlayingAd", "GameSpawner._gameSpawned", "GameSpawner._gamePrefabMgrSpawned",
@@ -20,7 +20,7 @@ public class DeathJobTests
             ((System.Collections.IDictionary)Static(f).GetValue(null)).Clear();
         Scenes.Register();
         Host.LoadScene("Menu");
-        Type(Play.ToGame);
+        Type(commands);
         return PlayerBehaviour.Instance;
     }
 
@@ -39,22 +39,31 @@ public class DeathJobTests
     }
 
     [Fact]
-    public void HitsAreDodgedOrLowerHealthAndCheatDeathRevivesOnce()
+    public void HitsAreDodgedShieldedOrLowerHealthAndCheatDeathRevivesOnce()
     {
-        PlayerBehaviour p = Start();
+        // A first run's skill points buy shield time (+1 s), a second shield layer, 1 armour and an extra life.
+        PlayerBehaviour p = Start(StoreJobTests.LevelUp + "press Skills\nwait 1\npress SkillShieldTime\npress StoreBuy\npress SkillShieldLayers\npress StoreBuy\n" +
+            "press SkillArmor\npress StoreBuy\npress SkillExtraLife\npress StoreBuy\npress SkillsClose\nwait 0.5\npress Play\nwait 0.5\npress Go\nwait 3");
+        p.Damage(5, PopTextType.Damage);
+        p.Damage(5, PopTextType.Damage); // while it flickers
+        string[] hit = Type("screen\nwait 1.05");
+        p.Damage(5, PopTextType.Damage); // on the shield
+        string[] shield = Type("screen\nwait 1.1");
         p.AddStatBonus(StatType.Evade, 999, -1);
         p.Damage(5, PopTextType.Damage);
         string[] dodged = Type("screen\nwait 1.1");
         p.AddStatBonus(StatType.Evade, -999, -1);
-        p.AddStatBonus(StatType.CheatDeath, 100, -1);
-        p.Damage(5, PopTextType.Damage);
-        p.Damage(5, PopTextType.Damage); // while it flickers
-        string[] hit = Type("screen\nwait 1.1");
         p.Damage(100, PopTextType.Damage);
         string[] revive = Type("wait 5.1\nscreen\nwait 6\nscreen");
+        Assert.Contains("HealthLabel: 16/20", hit[1]);
+        Assert.Contains("ShieldTime: 1\n", hit[1]);
+        Assert.Contains("ShieldTwo: II", hit[1]);
+        Assert.Contains("HealthLabel: 16/20", shield[1]);
+        Assert.Contains("ShieldTime: 0.4", shield[1]);
+        Assert.Contains("ShieldOne: I", shield[1]);
+        Assert.DoesNotContain("ShieldTime", dodged[1]);
         Assert.Contains("PopEvade(Clone): Lucky!", dodged[1]);
-        Assert.Contains("HealthLabel: 20/20", dodged[1]);
-        Assert.Contains("HealthLabel: 15/20", hit[1]);
+        Assert.Contains("HealthLabel: 16/20", dodged[1]);
         Assert.Contains("PopRevive(Clone): 1UP", revive[1]);
         Assert.Contains("HealthLabel: 2/20", revive[2]);
         Assert.DoesNotContain("DeathTitle", revive[2]);

@@ -10,7 +10,7 @@ using Xunit;
 public class StoreJobTests
 {
     // The dragon run until a level up or two (skill points), then back to the menu.
-    const string LevelUp = Play.ToGame + "drag Shoot 0.75\npress Shoot\nwait 25\npress Pause\npress Quit\npress Confirm\nwait 3\n";
+    internal const string LevelUp = Play.ToGame + "drag Shoot 0.75\npress Shoot\nwait 25\npress Pause\npress Quit\npress Confirm\nwait 3\n";
 
     // Split where a line starts with the scene's name (a label may hold "scene: " too, e.g. "Workscene: Workscene").
     static string[] Screens(string output)
