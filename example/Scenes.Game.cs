@@ -120,6 +120,9 @@ public static partial class Scenes
         Button left = Btn(hud, "Left", "<");
         Button right = Btn(hud, "Right", ">");
         Button spell = Btn(hud, "Spell", "Charge");
+        GameObject spellBar = Obj("SpellBar", spell.gameObject);
+        spellBar.Add<UISpellBar>();
+        spellBar.Add<UISpellBarSpell>("_spellBarSlider", Obj("SpellCooldown", spellBar).Add<UITexture>(), "_readySprite", Obj("SpellReady", spellBar).Add<UISprite>());
         GameObject shoot = Obj("Shoot", hud);
         ShootSlider shootSlider = shoot.Add<ShootSlider>("_slider", shoot.Add<UISlider>("value", 0.5f), "_shootButton", shoot.Add<Button>(), "_heightAdjust", 1f);
         shoot.Add<ShootSliderIdleUpdate>("_shootSlider", shootSlider);
@@ -136,13 +139,13 @@ public static partial class Scenes
 
         GameObject pause = Obj("PauseMenu", hud);
         Label(pause, "PauseTitle", "Paused");
-        pause.Add<MenuPause>("_continue", SfxBtn(pause, "Continue"), "_restart", SfxBtn(pause, "Restart"), "_quit", SfxBtn(pause, "Quit"),
-            "_settings", SfxBtn(pause, "Settings"), "_sound", SoundCommon.MenuButtonConfirm);
+        pause.Add<MenuPause>("_continue", Btn(pause, "Continue", "Continue"), "_restart", Btn(pause, "Restart", "Restart"), "_quit", Btn(pause, "Quit", "Quit"),
+            "_settings", Btn(pause, "Settings", "Settings"), "_sound", SoundCommon.MenuButtonConfirm);
 
         UISprite bkg = Obj("HUDBackground", hud).Add<UISprite>();
         return hud.Add<UIPlayer>("_cam", cam, "_healthUI", health.GetComponent<UIHealthBar>(), "_healthBarBorder", border, "_healthUIShake", shake.GetComponent<UIHealthBarShakeAnim>(),
             "_statusEffectUI", status.GetComponent<StatusEffectBarManager>(), "_shieldUI", shields.GetComponent<PlayerShieldsUI>(), "_healthLabel", healthLabel,
-            "_xpBar", xp.GetComponent<UIXPDisplay>(), "_playerCharm", charm.GetComponent<UIPlayerCharm>(), "_spellBtn", spell, "_btnLeft", left, "_btnRight", right,
+            "_spellBars", new[] { spellBar.GetComponent<UISpellBar>() }, "_xpBar", xp.GetComponent<UIXPDisplay>(), "_playerCharm", charm.GetComponent<UIPlayerCharm>(), "_spellBtn", spell, "_btnLeft", left, "_btnRight", right,
             "_btnSky", Obj("Sky", hud).Add<TouchClick>(), "_shootSlider", shootSlider, "_widgets", new[] { bkg }, "_bkg", bkg);
     }
 
@@ -206,7 +209,10 @@ public static partial class Scenes
     public static PlayerFamiliar Dragon(string name, Color col)
     {
         GameObject d = Prefab("Dragon" + name, PlayerLayer);
-        Obj("Body", d).Add<Renderer>();
+        GameObject body = Obj("Body", d);
+        body.Add<Renderer>();
+        // The body springs after the dragon's place and is knocked back by a power shot.
+        FollowSpringy follow = body.Add<FollowSpringy>("_target", d.transform);
         GameObject gun = Obj("Gun", d);
         // The muzzle looks back along the fore arm, which PlayerController turns away from the aim.
         Transform muzzle = Obj("Muzzle", gun).transform;
@@ -219,7 +225,8 @@ public static partial class Scenes
         charged.Add<Spell>("_coolDown", 3f, "_uIDisplay", Icon(name + "ChargedIcon", name + " blast", col));
         charged.Add<SpellProjectile>("_bullet", BulletPrefab(name + "Blast", 50, 1f).Set("_disposeOnHit", false), "_launchVelocity", 15f);
         return d.Add<PlayerFamiliar>("_gun", gun.GetComponent<Gun_Standard>(), "_chargedShot", d.Add<PlayerSpell>("_spell", charged.GetComponent<Spell>()),
-            "_display", Icon(name + "Icon", name, col), "_displayLocked", Icon(name + "Locked", "Locked", Color.gray));
+            "_display", Icon(name + "Icon", name, col), "_displayLocked", Icon(name + "Locked", "Locked", Color.gray),
+            "_follow", follow, "_powerShotForce", new Vector3(-3f, 1f, 0f), "_powerShotReturn", 0.5f);
     }
 
     /// <summary>

@@ -27,9 +27,10 @@ public class StartJobTests
     [Fact]
     public void HeldShootHitsAGhostAndItsDamagePops()
     {
-        // Numbers show for about a second; the ghosts drift through the aim at random.
-        string output = Play.Run(Play.ToGame + "drag Shoot 0.75\npress Shoot\n" + string.Concat(Enumerable.Repeat("wait 0.5\nscreen\n", 20)));
+        // Numbers show for about a second; the ghosts drift through the aim at random. The power shot's cooldown bar drains until it is ready.
+        string output = Play.Run(Play.ToGame + "press Spell\nrelease Spell\nwait 1\nscreen\ndrag Shoot 0.75\npress Shoot\n" + string.Concat(Enumerable.Repeat("wait 0.5\nscreen\n", 20)));
         Assert.Contains("PopDamage(Clone): 10", output);
+        Assert.Matches(@"SpellCooldown: 0\.[5-9]", output.Split("scene: ")[1]);
         Assert.DoesNotContain("Exception", output);
     }
 
