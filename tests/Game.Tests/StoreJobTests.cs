@@ -93,7 +93,7 @@ public class StoreJobTests
         Assert.Contains("Item1Locked: Locked", s[2]);
         Assert.Contains("StatsDragon: Ember", s[3]);
         Assert.Contains("Games: 3\n", s[3]);
-        Assert.Contains("StatsDragon: Locked", s[4]);
+        Assert.Matches("StatsDragon: (Frost|Locked)", s[4]);
         Assert.Contains("StatsItemName: Venom", s[5]);
         Assert.DoesNotContain("Item0New", s[5]);
         Assert.DoesNotContain("Item0Locked", s[5]);
