@@ -1,4 +1,4 @@
-// Drops, items and item banners (J6, J8, J22): enemy loot, the coins and cash display, the three item spells with their status effects, the new-item banners and the pause menu's item bar.
+// Drops, items and item banners (J6, J8, J22): enemy loot, the coins and cash display, the item spells with their status effects, the player's status bars, the new-item and timed-item banners and the pause menu's item bar.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,7 +9,7 @@ public static partial class Scenes
 
     /// <summary>
     /// Every enemy without loot of its own drops 3 to 5 coins and an item of the Common table: in
-    /// the test level always Venom, or one of the Uncommon table (Heart, Magnet) one time in four.
+    /// the test level Venom, Frost or Spark, or one of the Uncommon table (Heart, Magnet) one time in four.
     /// Coins fly to the cash display when picked up.
     /// </summary>
     static partial void AddDrops(Drop_Holder allDrops, GameObject prefabManager, PlayerBehaviour player, UIPlayer hud, List<EnemyFactory.EType> enemies)
@@ -34,9 +34,10 @@ public static partial class Scenes
         Spell magnet = ItemSpell("Magnet", 2, "Magnet", "Pulls coins to you for 8 seconds.", new Color(1f, 0.9f, 0.2f), 8f, 0, 0f);
         magnet.gameObject.Add<SpellAttach>("_obj", MagnetField());
         Drop_Spell[] uncommon = { Item(heart), Item(magnet) };
-        allDrops.GetLoot(DropType.Common).Set("_drops", new[] { venom }, "_dropChance", 1f, "_altDropType", DropType.Uncommon, "_altDropChance", 0.25f);
+        Drop_Spell[] common = { venom, Frost(), Spark() };
+        allDrops.GetLoot(DropType.Common).Set("_drops", common, "_dropChance", 1f, "_altDropType", DropType.Uncommon, "_altDropChance", 0.25f);
         allDrops.GetLoot(DropType.Uncommon).Set("_drops", uncommon, "_dropChance", 1f);
-        allDrops.GetLoot(DropType.All).Items = new[] { venom, uncommon[0], uncommon[1] };
+        allDrops.GetLoot(DropType.All).Items = new[] { venom, uncommon[0], uncommon[1], common[1], common[2] };
 
         foreach (EnemyFactory.EType type in enemies)
         {
@@ -46,6 +47,7 @@ public static partial class Scenes
 
         ItemBanners(hud);
         ItemBar(hud);
+        StatusBars(hud.GetComponentInChildren<StatusEffectBarManager>());
     }
 
     #region Items
@@ -63,6 +65,38 @@ public static partial class Scenes
         spell.gameObject.Add<AttachableStatAdd>("_stats", new[] { New<StatBonusAdd>("_stat", StatType.Damage, "_value", 5) });
         spell.gameObject.Add<UpdateUIItemBars>("_stat", StatType.Damage);
         return Item(spell);
+    }
+
+    /// <summary>
+    /// Frost: each pickup freezes the enemies on screen where they are for 3 seconds.
+    /// </summary>
+    private static Drop_Spell Frost()
+    {
+        Spell spell = ItemSpell("Frost", 3, "Frost", "An icy mist fills the screen:_enemies freeze for 3 seconds.", new Color(0.5f, 0.9f, 1f), 0f, 0, 0.5f);
+        GameObject freeze = Affector("Freeze", StatusEffect.Frozen, 3f, new Color(0.5f, 0.9f, 1f));
+        freeze.Add<Status_Freeze>();
+        spell.gameObject.Add<SpellProjectile>("_bullet", Nova("FrostNova", freeze), "_launchVelocity", 0f);
+        return Item(spell);
+    }
+
+    /// <summary>
+    /// Spark: each pickup shocks the enemies on screen: they stop short and fall at half speed.
+    /// </summary>
+    private static Drop_Spell Spark()
+    {
+        Spell spell = ItemSpell("Spark", 4, "Spark", "A crackling mist fills the screen:_shocked enemies stop short.", new Color(0.6f, 0.6f, 1f), 0f, 0, 0.5f);
+        spell.gameObject.Add<SpellProjectile>("_bullet", Nova("SparkNova", Shock("Shock")), "_launchVelocity", 0f);
+        return Item(spell);
+    }
+
+    /// <summary>
+    /// The electric status (an item's mist, an enemy's bolt): the target stops short and falls at half speed.
+    /// </summary>
+    public static GameObject Shock(string name)
+    {
+        GameObject shock = Affector(name, StatusEffect.Electric, 3f, new Color(0.6f, 0.6f, 1f));
+        shock.Add<Status_Electric>("_slowPercentX", 0f, "_slowPercentY", 0.5f);
+        return shock;
     }
 
     /// <summary>
@@ -108,10 +142,18 @@ public static partial class Scenes
     {
         GameObject a = Prefab(name);
         a.Add<StatusAffector>("_statusEffect", effect, "_duration", duration, "_statusColor", col);
-        GameObject vfx = Prefab(name + "VFX");
-        Obj("Particles", vfx).Add<ParticleSystem>("startLifetime", 0.5f);
-        a.Add<StatusAffectVFX>("_vfx", vfx.Add<VFX>());
+        a.Add<StatusAffectVFX>("_vfx", Particles(name + "VFX"));
         return a;
+    }
+
+    /// <summary>
+    /// A particle effect: one short burst.
+    /// </summary>
+    public static VFX Particles(string name)
+    {
+        GameObject vfx = Prefab(name);
+        Obj("Particles", vfx).Add<ParticleSystem>("startLifetime", 0.5f);
+        return vfx.Add<VFX>();
     }
 
     /// <summary>
@@ -128,22 +170,43 @@ public static partial class Scenes
 
     #endregion
 
-    #region HUD: banners and the item bar
+    #region HUD: banners, the status bar and the item bar
 
     /// <summary>
     /// A banner for each item cast: its name, its icon and "New!" while the item is new; pressing
-    /// it pauses on the item bar.
+    /// it pauses on the item bar. A timed item (Magnet) also gets a banner below, its bar running
+    /// down while the item lasts.
     /// </summary>
     private static void ItemBanners(UIPlayer hud)
     {
-        GameObject b = Prefab("ItemBanner", Gui);
-        GameObject isNew = Obj("ItemNew", b, 1f, 0f);
-        b.Add<TweenMoveToTarget>("_moveTime", 0.25f, "_localSpace", true);
-        b.Add<UINewItemDescription>("_display", Obj("BannerIcon", b).Add<UISpellDisplay>(), "_label", Label(b, "ItemBannerName", ""),
-            "_anim", Anim(b, "Show", 0.25f), "_border", Obj("BannerBorder", b).Add<UISprite>(), "_bkg", b.Add<UISprite>(), "_btn", b.Add<Button>(),
-            "_newSprite", isNew.Add<UISprite>(), "_newLabel", isNew.Add<UILabel>("text", "New!"));
+        UINewItemDescription b = Banner("ItemBanner");
+        GameObject isNew = Obj("ItemNew", b.gameObject, 1f, 0f);
+        b.Set("_label", Label(b.gameObject, "ItemBannerName", ""), "_btn", b.gameObject.Add<Button>(), "_newSprite", isNew.Add<UISprite>(), "_newLabel", isNew.Add<UILabel>("text", "New!"));
         GameObject banners = Obj("ItemBanners", hud.gameObject, 0f, 2f);
-        banners.Add<UINewItemDescriptionManager>("_uiItem", b.GetComponent<UINewItemDescription>(), "_spawnPos", banners.transform, "_heightOffset", 0.3f);
+        banners.Add<UINewItemDescriptionManager>("_uiItem", b, "_spawnPos", banners.transform, "_heightOffset", 0.3f);
+
+        UINewItemDescription timed = Banner("TimedBanner");
+        timed.Set("_progress", Bar<UIProgressBar>(timed.gameObject, "TimedBannerTime", 1f));
+        GameObject timedBanners = Obj("TimedBanners", hud.gameObject, 0f, 1.5f);
+        timedBanners.Add<UINewItemDescriptionManager>("_uiItem", timed, "_timedItems", true, "_spawnPos", timedBanners.transform, "_heightOffset", -0.3f);
+    }
+
+    private static UINewItemDescription Banner(string name)
+    {
+        GameObject b = Prefab(name, Gui);
+        b.Add<TweenMoveToTarget>("_moveTime", 0.25f, "_localSpace", true);
+        return b.Add<UINewItemDescription>("_display", Obj(name + "Icon", b).Add<UISpellDisplay>(), "_anim", Anim(b, "Show", 0.25f),
+            "_border", Obj(name + "Border", b).Add<UISprite>(), "_bkg", b.Add<UISprite>());
+    }
+
+    /// <summary>
+    /// Over the player in the HUD, the bar of the status an enemy puts on the player (an orc's bolt
+    /// shocks), shown and running down while it lasts.
+    /// </summary>
+    private static void StatusBars(StatusEffectBarManager manager)
+    {
+        UIProgressBar bar = Bar<UIProgressBar>(manager.gameObject, "StatusElectric", 1f);
+        manager.Set("_bar", new[] { bar.gameObject.Add<StatusEffectBar>("_effect", StatusEffect.Electric, "_bar", bar) });
     }
 
     /// <summary>

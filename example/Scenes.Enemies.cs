@@ -57,9 +57,9 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// Hovers side to side above the player; now and then it stops and fires two bolts at the
-    /// player. From wave 3 it may come golden: it then crosses the screen once and drops a bag of
-    /// gold if shot.
+    /// Hovers side to side above the player; now and then it stops and fires two bolts that shock
+    /// the player. From wave 3 it may come golden: it then crosses the screen once and drops a bag
+    /// of gold if shot.
     /// </summary>
     private static Abstract_Enemy Orc(GameObject fall)
     {
@@ -70,6 +70,7 @@ public static partial class Scenes
         GameObject o = EnemyPrefab("Orc", 1f, out body);
         Abstract_Enemy enemy = o.Add<Abstract_Enemy>("_maxHealth", 10, "_deathTimer", 0.5f, "_startHeight", 5f, "_heightOffset", 1f,
             "_warpDistance", 1.5f, "_warpOffset", 0.5f, "_expAmount", 8, "_gun", EnemyGun(body, "OrcBolt", 1));
+        enemy.Gun.DefaultBullet.gameObject.Add<StatusAffectBullet>("_statusAffector", Shock("OrcShock").GetComponent<StatusAffector>());
         Renderer look = body.GetComponent<Renderer>();
         o.Add<HitableObjHitVFX>("_renderers", new[] { look });
         GameObject gold = Prefab("GoldBag", DropLayer);

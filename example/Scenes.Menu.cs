@@ -6,8 +6,8 @@ public static partial class Scenes
     private static Drop_Holder _allDrops;
 
     /// <summary>
-    /// The main menu: play (with the tutorial offer), the mini menus and leaderboards. The options
-    /// menu is loaded at once, so a new profile gets its volumes.
+    /// The main menu: play (with the tutorial offer), the mini menus, leaderboards and a link to
+    /// more games. The options menu is loaded at once, so a new profile gets its volumes.
     /// </summary>
     private static void BuildMenu()
     {
@@ -20,6 +20,7 @@ public static partial class Scenes
         MenuButton(ui, "Options", MiniMenu.OptionsMenu);
         SfxBtn(ui, "Leaderboards").gameObject.Add<MiniMenuOpenLBButton>();
         SfxBtn(ui, "Workbench").gameObject.Add<LoadLevelButton>("_levels", Levels.Game_Workscene);
+        SfxBtn(ui, "MoreGames").gameObject.Add<Button_Link>("_link", "https://example.com/games");
         AddProfiles(ui);
     }
 

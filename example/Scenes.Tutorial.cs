@@ -17,7 +17,7 @@ public static partial class Scenes
 
     /// <summary>
     /// Start_1 to Tut_Pause_3: a wisp flies in, turns past the player and drops the first dragon's egg; picking it up
-    /// asks for a pause, and continuing loads Tutorial_2.
+    /// asks for a pause (while paused, a hint to continue shows), and continuing loads Tutorial_2.
     /// </summary>
     static partial void BuildTutorial1(Level level)
     {
@@ -25,6 +25,8 @@ public static partial class Scenes
         TutMessage(ui, "TutMove", TutorialStep.Start_1, "Move with < and > and catch the egg the wisp drops", 0.5f, false);
         TutMessage(ui, "TutPause", TutorialStep.FirstDragon_2, "A dragon! Press II to pause, then Continue", 0.5f, true);
         TutMessage(ui, "TutPaused", TutorialStep.Tut_Pause_3, "Well done! Now let's shoot", 0f, false);
+        GameObject hint = Label(ui, "TutContinue", "Now press Continue").gameObject;
+        Obj("TutPauseHint", ui).Add<EnableOnPause>("_objs", new[] { hint });
         Obj("TutUnpause", ui).Add<TutorialStepOnUnpause>("_reqStep", TutorialStep.FirstDragon_2, "_nextStep", TutorialStep.Tut_Pause_3);
 
         GameObject egg = Prefab("DragonEgg", DropLayer);
@@ -45,7 +47,8 @@ public static partial class Scenes
 
     /// <summary>
     /// Tut_Shoot_4 to Complete: three targets on the up-right aim (the first brings the other two), then the spell target;
-    /// the first kill clears the first battle zone and the view follows the player to the next one.
+    /// the first kill clears the first battle zone and the view follows the player to the next one, far enough on that the
+    /// ground moves a tile ahead.
     /// </summary>
     static partial void BuildTutorial2(Level level)
     {
@@ -69,7 +72,7 @@ public static partial class Scenes
         GameObject rig = Obj("CameraRig");
         level.Camera.transform.parent = rig.transform;
         rig.Add<PlayerView>();
-        BattleZone next = TutZone("ZoneWalkOn", 14f, false, null, Spawn(TutorialWisp, 1, 0f, 0.5f));
+        BattleZone next = TutZone("ZoneWalkOn", 24f, false, null, Spawn(TutorialWisp, 1, 0f, 0.5f));
         Label(next.gameObject, "WalkOn", "Walk on >>");
         TutZone("ZoneStart", 0f, true, next);
     }

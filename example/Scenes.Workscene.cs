@@ -15,11 +15,13 @@ public static partial class Scenes
 
     /// <summary>
     /// The developer's bench: errors and exceptions go to Log.txt; H fires a gun, U starts a timer
-    /// that loops every second, T and Y put a falling body at the mouse, and the objects on the
-    /// EnvironmentGen layer (the scenery rows) are logged at the start.
+    /// that loops every second, T and Y put a falling body at the mouse, the scenery tries an
+    /// environment at random, and the objects on the EnvironmentGen layer (the scenery rows and
+    /// what they laid) are logged at the start.
     /// </summary>
     static partial void BuildWorkscene(Level level)
     {
+        GameObject.Find("Scenery").Add<RandomEnvironment>();
         if (_testBullet == null) _testBullet = BulletPrefab("TestBullet", 10, 0.25f);
         GameObject bench = Obj("Bench", null, -6f, 3f);
         bench.Add<ExceptionLogging>();
@@ -40,20 +42,27 @@ public static partial class Scenes
 
     /// <summary>
     /// Once: the rocks the scenery rows lay, the health bar an enemy takes from the UI object manager
-    /// while hurt (bosses show theirs in the HUD's banner), and the camera shaking when the player
-    /// is hit.
+    /// while hurt (bosses show theirs in the HUD's banner), each enemy's burst of particles as it pops
+    /// (no sounds: their random picks would change every seeded run), sparks where the player is
+    /// hit, the camera shaking then, and the load screen's tip on the way to the shooting lesson.
     /// </summary>
     static partial void AddPresentation(Game game, GameObject prefabManager)
     {
         _rocks = new[] { Prefab("Rock", EnvironmentGen).Add<Renderer>(), Prefab("Boulder", EnvironmentGen).Add<Renderer>() };
         _rocks[1].transform.localScale = new Vector3(2f, 2f, 2f);
         game._playerObject.gameObject.Add<HitableShakeCamera>("_event", HitableObjectEvent.HitableEvent.OnDamaged);
+        game._playerObject.gameObject.Add<FX_Hitable>("_vfxHit", Particles("PlayerHitSparks"));
+        GameObject tip = Label(game._loadScreen.gameObject, "LoadTip", "Next: aim and shoot").gameObject;
+        tip.SetActive(false);
+        game._loadScreen.gameObject.Add<EnableOnLevelLoad>("_obj", tip, "_eOnLevel", Levels.Tutorial_2);
 
         GameObject bar = Prefab("EnemyHealthBar", Gui);
         UIHealthBar health = bar.Add<UIHealthBar>("_sliderHealth", Bar<UISlider>(bar, "EnemyHealth", 1f), "_sliderDamage", Bar<UISlider>(bar, "EnemyDamage", 1f));
+        VFX_Scaled pop = New<VFX_Scaled>("_vfx", Particles("EnemyPop"));
         foreach (EnemyFactory.EType type in _enemyTypes)
         {
             GameObject enemy = type.Enemy.gameObject;
+            enemy.Add<FX_Enemy>("_VfxExplode", pop, "_audioPop", SoundCommon.None, "_audioLand", SoundCommon.None, "_auDeath", new AudioClip[0]);
             if (enemy.GetComponent<HealthBar>() == null && enemy.GetComponent<EnemyBoss>() == null) enemy.Add<HealthBar>("_uiHealthbar", health);
         }
     }

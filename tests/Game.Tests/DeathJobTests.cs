@@ -9,8 +9,8 @@ using Xunit;
 
 public class DeathJobTests
 {
-    // In-process: the start's scenes, Bob in Game with the dragon (GameAds' run-once wiring cleared).
-    internal static PlayerBehaviour Start()
+    // In-process: the start's scenes, Bob in Game with the dragon (GameAds' run-once wiring cleared), or where the commands lead.
+    internal static PlayerBehaviour Start(string commands = Play.ToGame)
     {
         Rig.Fresh();
         foreach (string f in new[] { "GameAds._hasInstance", "GameAds._isPlayingAd", "GameSpawner._gameSpawned", "GameSpawner._gamePrefabMgrSpawned",
@@ -20,7 +20,7 @@ public class DeathJobTests
             ((System.Collections.IDictionary)Static(f).GetValue(null)).Clear();
         Scenes.Register();
         Host.LoadScene("Menu");
-        Type(Play.ToGame);
+        Type(commands);
         return PlayerBehaviour.Instance;
     }
 

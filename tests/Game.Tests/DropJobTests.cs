@@ -9,12 +9,12 @@ using Xunit;
 public class DropJobTests
 {
     static readonly string Steps = string.Concat(Enumerable.Repeat("wait 0.5\nscreen\n", 6));
-    static readonly Lazy<string> Hunt = new Lazy<string>(() => Play.Run(Play.ToGame + "drag Shoot 0.75\npress Shoot\npress Left\nwait 1.5\nrelease Left\n" +
-        string.Concat(Enumerable.Repeat("press Right\ndrag Shoot 0.65\npress Shoot\n" + Steps + "release Right\npress Left\ndrag Shoot 0.35\npress Shoot\n" + Steps + "release Left\n", 7)) +
-        "press Pause\npress ItemTile(Clone)\nscreen"));
+    static readonly string HuntCommands = "drag Shoot 0.75\npress Shoot\npress Left\nwait 1.5\nrelease Left\n" +
+        string.Concat(Enumerable.Repeat("press Right\ndrag Shoot 0.65\npress Shoot\n" + Steps + "release Right\npress Left\ndrag Shoot 0.35\npress Shoot\n" + Steps + "release Left\n", 7));
+    static readonly Lazy<string> Hunt = new Lazy<string>(() => Play.Run(Play.ToGame + HuntCommands + "press Pause\npress ItemTile(Clone)\nscreen"));
 
     [Fact]
-    public void CoinsRaiseTheCashAndAnItemIsNewWhenFoundAgain()
+    public void CoinsRaiseTheCashAndBannersShowNewItemsAndTheMagnetRunningDown()
     {
         int[] cash = Regex.Matches(Hunt.Value, @"CashLabel: (\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
         Assert.Equal(0, cash.First());
@@ -22,13 +22,30 @@ public class DropJobTests
         Assert.Contains("PopCash(Clone): ", Hunt.Value);
         Assert.Contains("ItemNew: New!", Hunt.Value);
         Assert.DoesNotContain("Exception", Hunt.Value);
+        float[] timed = Regex.Matches(Hunt.Value, @"TimedBannerTime: ([\d.]+)").Select(m => float.Parse(m.Groups[1].Value)).ToArray();
+        Assert.Contains("ItemBannerName: Magnet", Hunt.Value);
+        Assert.True(timed.Length > 3 && timed[0] > timed[1] && timed[1] > timed[2], string.Join(" ", timed));
     }
 
     [Fact]
-    public void VenomPoisonsTheEnemiesOnScreen()
+    public void ItemsPoisonFreezeAndShockTheEnemiesOnScreenAndAnOrcsBoltShocksThePlayer()
     {
         Assert.Contains("ItemBannerName: Venom", Hunt.Value);
         Assert.Contains("PopPoison(Clone): ", Hunt.Value);
+        Assert.Matches(@"StatusElectric: 0\.\d", Hunt.Value);
+
+        // In-process, for the enemies' state: the hunt again, the enemies looked at after each screen.
+        DeathJobTests.Start();
+        bool frozen = false, shocked = false;
+        foreach (string step in HuntCommands.Split("screen\n"))
+        {
+            DeathJobTests.Type(step);
+            Abstract_Enemy[] enemies = UnityEngine.Object.FindObjectsOfType<Abstract_Enemy>();
+            frozen |= enemies.Any(e => e.IsFrozen);
+            shocked |= enemies.Any(e => e.Status.CheckStatusActive(StatusEffect.Electric));
+        }
+        Assert.True(frozen, "frozen");
+        Assert.True(shocked, "shocked");
     }
 
     [Fact]

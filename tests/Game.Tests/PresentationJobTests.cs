@@ -54,8 +54,9 @@ public class PresentationJobTests
     }
 
     [Fact]
-    public void TheSceneryIsLaidOnLoadAndTheCameraShakesBack()
+    public void TheSceneryIsLaidOnLoadTheCameraShakesBackAndTheMenuLinksOut()
     {
+        Assert.Contains("Log: OpenURL https://example.com/games", Play.Run("click MoreGames"));
         DeathJobTests.Start();
         Assert.All(new[] { "RocksNear", "RocksFar" }, row => Assert.True(GameObject.Find(row).GetComponentsInChildren<Renderer>().Length > 10));
         Transform cam = Camera.main.transform;

@@ -1,14 +1,16 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // Jobs J24 (the tutorial) and J4 (battle zones) typed from the start, as a player would, read off `screen`.
 public class TutorialJobTests
 {
     // A new profile: the first Play starts Tutorial_1; the egg lands 3 from the player, the walk left then right picks it
-    // up, and pausing then continuing loads Tutorial_2. Screens: the egg step, the pause step, then polls across the load.
+    // up, and pausing then continuing loads Tutorial_2. Screens: the egg step, the pause step, paused, then polls across the load.
     const string ToTutorial2 = "press Play\npress Go\ntype Name Bob\npress Confirm\nwait 0.5\npress DragonClose\nwait 0.5\npress Play\nwait 7\nscreen\n" +
-        "press Left\nwait 2\nrelease Left\npress Right\nwait 4\nrelease Right\nwait 3\nscreen\npress Pause\npress Continue\n";
+        "press Left\nwait 2\nrelease Left\npress Right\nwait 4\nrelease Right\nwait 3\nscreen\npress Pause\nscreen\npress Continue\n";
 
     static string Polls(int n)
     {
@@ -23,6 +25,9 @@ public class TutorialJobTests
         string[] s = first.Split("scene: ");
         Assert.Contains("TutMove: Move with < and > and catch the egg the wisp drops", s[1]);
         Assert.Contains("TutPause: A dragon! Press II to pause, then Continue", s[2]);
+        Assert.Contains("TutContinue: Now press Continue", s[3]);
+        Assert.Contains("LoadTip: Next: aim and shoot", first);
+        Assert.DoesNotContain("LoadTip", s.Last());
         Assert.Contains("TutPaused: Well done! Now let's shoot", first);
         Assert.StartsWith("Tutorial_2", s.Last());
         Assert.Contains("TutShoot: Slide to aim, hold Shoot to fire", s.Last());
@@ -42,13 +47,17 @@ public class TutorialJobTests
     [Fact]
     public void ClearedZoneOpensTheNextAndTheViewFollowsThePlayerIntoIt()
     {
-        // The first kill clears the starting zone; the next lies beyond the locked view's edge, and its wisp is the last.
-        string output = Play.Run(ToTutorial2 + "wait 5\ndrag Shoot 0.75\npress Shoot\nwait 2\nrelease Shoot\nscreen\npress Right\nwait 4\nrelease Right\nscreen\n" +
-            "drag Shoot 0.75\npress Shoot\n" + Polls(24));
-        string[] s = output.Split("scene: ");
-        Assert.Contains("WalkOn: Walk on >>", s[3]);
-        Assert.DoesNotContain("WalkOn", s[4]);
-        Assert.Contains(s.Skip(5), x => x.Contains("PopDamage(Clone): 10"));
-        Assert.Contains("Log: End Game", output);
+        // In-process, for the ground tiles: the first kill clears the starting zone; the next lies beyond the locked view's
+        // edge and half a tile on, so a tile moves ahead as the view follows; its wisp is the last.
+        DeathJobTests.Start(ToTutorial2 + "wait 5");
+        List<string> log = new List<string>();
+        Application.RegisterLogCallback((text, stack, type) => log.Add(text));
+        string[] s = DeathJobTests.Type("drag Shoot 0.75\npress Shoot\nwait 2\nrelease Shoot\nscreen\npress Right\nwait 6\nrelease Right\nscreen\n" +
+            "drag Shoot 0.75\npress Shoot\n" + Polls(40));
+        Assert.Contains("WalkOn: Walk on >>", s[1]);
+        Assert.DoesNotContain("WalkOn", s[2]);
+        Assert.Contains(60f, GameObject.Find("Environment").GetComponentsInChildren<BoxCollider2D>().Select(g => g.transform.position.x));
+        Assert.Contains(s.Skip(3), x => x.Contains("PopDamage(Clone): 10"));
+        Assert.Contains("End Game", log);
     }
 }
