@@ -9,7 +9,7 @@ using Xunit;
 
 public class DeathJobTests
 {
-    // In-process: the start's scenes, Bob in Game with the dragon (GameAds' run-once wiring cleared).
+    // In-process: the start's scenes, Bob in Game with the dragon (GameAds' run-once wiring cleared), or where the commands lead.
     internal static PlayerBehaviour Start(string commands = Play.ToGame)
     {
         Rig.Fresh();
