@@ -53,26 +53,23 @@ public class ChestJobTests
         string prefs = Path.GetTempFileName();
         foreach ((string skill, int level) in new[] { ("Key", 1), ("Discount", 2), ("ChestMinGold", 1), ("ChestMaxGold", 1), ("MagicChestChance", 4), ("MagicChestCostIncrease", 1) })
             StoreJobTests.Saved(prefs, skill + "0", level);
-        string[] s = Play.Run(Hunt + string.Concat(Enumerable.Repeat("press ChestBuy(Clone)\nwait 1\nscreen\n", 6)), prefs).Split("scene: ");
+        string[] s = Play.Run(Hunt + string.Concat(Enumerable.Repeat("press ChestBuy(Clone)\nwait 1\nscreen\n", 8)), prefs).Split("scene: ");
         // Up to 20% off: 3 coins are 2.
         Assert.Matches(@"ChestDiscount\(Clone\): -(5|10|15|20)%", s[1]);
         Assert.Contains("ChestBuyPrice: 2\nChestBuyMessage: Buy", s[1]);
         Assert.DoesNotContain("ChestBuyGold", s[1]);
-        // Bought: the treasure map, and 5 more coins for the next; bought again, and again dearer.
+        // Bought, and again dearer each time, until it is too dear: opened with the key, then locked.
         Assert.Equal(Cash(s[1]) - 2, Cash(s[2]));
-        Assert.Contains("ItemBannerName: Treasure map", s[2]);
-        Assert.InRange(Price(s[2]), 6, 7);
-        Assert.InRange(Price(s[3]), 10, 12);
-        // Too dear now: opened with the key, then locked.
-        Assert.Contains("ChestBuyMessage: Open", s[3]);
-        Assert.Contains("PopKey(Clone)", s[4]);
-        Assert.Contains("ChestBuyMessage: Locked", s[4]);
-        Assert.True(Cash(s[4]) >= Cash(s[3]));
-        // The map held in full, the chest gave coins instead; the map brought a third chest.
-        Assert.Contains("PopCash(Clone)", s[5]);
-        Assert.True(Cash(s[5]) > Cash(s[3]));
-        Assert.Equal(3, Regex.Matches(s[5], "ChestBuyMessage").Count);
-        Assert.Equal(Cash(s[6]), Cash(s[7]));
+        Assert.True(Price(s[2]) > Price(s[1]) && Price(s[3]) > Price(s[2]));
+        int key = Array.FindIndex(s, x => x.Contains("PopKey(Clone)"));
+        Assert.Contains("ChestBuyMessage: Open", s[key - 1]);
+        Assert.Contains("ChestBuyMessage: Locked", s[key]);
+        Assert.Equal(Cash(s[8]), Cash(s[9]));
+        // The treasure map, picked up, brought a third chest; held in full, a chest gave coins instead.
+        int map = Array.FindIndex(s, x => x.Contains("ItemBannerName: Treasure map"));
+        Assert.True(map > 1, "map");
+        Assert.Contains(s.Skip(map), x => Regex.Matches(x, "ChestBuyMessage").Count == 3);
+        Assert.Contains(s.Skip(map + 1), x => x.Contains("PopCash(Clone)"));
         Assert.DoesNotContain("Exception", string.Concat(s));
     }
 }

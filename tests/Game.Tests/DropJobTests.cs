@@ -28,11 +28,10 @@ public class DropJobTests
     }
 
     [Fact]
-    public void ItemsPoisonFreezeAndShockTheEnemiesOnScreenAndAnOrcsBoltShocksThePlayer()
+    public void ItemsPoisonFreezeAndShockTheEnemiesOnScreen()
     {
         Assert.Contains("ItemBannerName: Venom", Hunt.Value);
         Assert.Contains("PopPoison(Clone): ", Hunt.Value);
-        Assert.Matches(@"StatusElectric: 0\.\d", Hunt.Value);
 
         // In-process, for the enemies' state: the hunt again, the enemies looked at after each screen.
         DeathJobTests.Start();

@@ -13,11 +13,13 @@ public class EnemyJobTests
     }
 
     [Fact]
-    public void TheOrcChiefShowsItsNameAndHealthUntilItDies()
+    public void TheOrcChiefShowsItsNameAndHealthUntilItDiesAndItsOrcShocksThePlayer()
     {
         string[] s = Play.Run(Play.ToGame + "drag Shoot 0.75\npress Shoot\nwait 12\n" + string.Concat(Enumerable.Repeat("wait 0.5\nscreen\n", 52))).Split("scene: ");
         Assert.Contains(s, x => x.Contains("BossName: Orc Chief") && x.Contains("WaveCount: 3"));
         Assert.Contains(s, x => Regex.IsMatch(x, "BossHealthBar: 0\\.\\d"));
+        // Its orc's bolts shock the player, whose status bar runs down.
+        Assert.Contains(s, x => Regex.IsMatch(x, @"StatusElectric: 0\.\d"));
         Assert.Contains("CountdownLabel: ", s[52]);
         Assert.DoesNotContain("BossName", s[52]);
     }
