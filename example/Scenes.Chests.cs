@@ -36,7 +36,7 @@ public static partial class Scenes
     /// </summary>
     private static Drop_Spell TreasureMap()
     {
-        Spell map = ItemSpell("TreasureMap", 3, "Treasure map", "Another chest falls in, and three at each wave break.", new Color(0.8f, 0.6f, 0.3f), 0f, 1, 0f);
+        Spell map = ItemSpell("TreasureMap", 5, "Treasure map", "Another chest falls in, and three at each wave break.", new Color(0.8f, 0.6f, 0.3f), 0f, 1, 0f);
         map.gameObject.Add<AttachableStatAdd>("_stats", new[] { New<StatBonusAdd>("_stat", StatType.TreasureMap, "_value", 1) }, "_showStats", false);
         return Item(map);
     }

@@ -5,7 +5,8 @@ using UnityEngine;
 /// Router for the mini menus. Each menu is a prefab in Resources named after its MiniMenu value,
 /// with a MenuSkill on its root. LoadMiniMenu creates it once per scene, so a menu opened after a
 /// level load is set up from the saved data as it is then. Listeners are kept per MiniMenu value,
-/// so they may subscribe before their menu is loaded. Fades run on a TimeDelay, which keeps counting while the game is paused.
+/// so they may subscribe before their menu is loaded. Fades run on a TimeDelay, which keeps
+/// counting while the game is paused.
 /// </summary>
 public class MenuSkill : MonoBehaviour {
 	#region Static
