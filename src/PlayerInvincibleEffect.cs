@@ -95,10 +95,11 @@ public class PlayerInvincibleEffect : MonoBehaviour {
         // shield opens.
         if (_hasShield)
         {
-            _bonusFireRate = _player.g_totalAttributes.GetStat(StatType.ShieldAdrenaline).Value;
-            // The whole current stat value is added again on each change, on top of any bonus
-            // already given.
-            _player.AddStatBonus(StatType.FireRate, _bonusFireRate, -1);
+            int fireRate = _player.g_totalAttributes.GetStat(StatType.ShieldAdrenaline).Value;
+            // Only the difference to the bonus already given is added, so the fire rate holds
+            // the current stat value once.
+            _player.AddStatBonus(StatType.FireRate, fireRate - _bonusFireRate, -1);
+            _bonusFireRate = fireRate;
         }
     }
 
@@ -135,8 +136,9 @@ public class PlayerInvincibleEffect : MonoBehaviour {
         int fireRate = _player.g_totalAttributes.GetStat(StatType.ShieldAdrenaline).Value;
         if(fireRate > 0)
         {
+            // A bonus still given by a shield that was up is replaced, not added to.
+            _player.AddStatBonus(StatType.FireRate, fireRate - _bonusFireRate, -1);
             _bonusFireRate = fireRate;
-            _player.AddStatBonus(StatType.FireRate, _bonusFireRate, -1);
         }
 
         if (ShieldHealthUpdate != null)
