@@ -53,17 +53,16 @@ public class PlayerExp : MonoBehaviour {
         int lvl = UserData.Instance.GetOptionValue(DataOptions.Level);
         // Several levels can be gained from one exp update; surplus exp carries over. Example with
         // 5 and 2 at level 0 and 35 exp: 35-10=25, 25-20=5, ending at level 2 with 5 exp.
+        int amnt = 0;
         do
         {
             exp -= _nextLevelUp * _nextLevelUpMultiplier * (lvl + 1);
             lvl++;
+            // Reaching level 1 or any multiple of 5 grants 5 skill points, every other level grants
+            // 1; each level gained here adds its own.
+            amnt += (lvl % 5 == 0 || lvl == 1) ? 5 : 1;
         }
         while (exp >= _nextLevelUp * _nextLevelUpMultiplier * (lvl + 1));
-
-        int amnt = 1;
-        // Reaching level 1 or any multiple of 5 grants 5 skill points, every other level grants 1.
-        if (lvl % 5 == 0 || lvl == 1)
-            amnt = 5;
 
 		// These writes pass false, presumably so the Exp listener is not fired again from inside
 		// ExpUpdated.

@@ -41,6 +41,17 @@ public class ProfileJobTests
     }
 
     [Fact]
+    public void ExpForTwoLevelsAtOnceGivesBothLevelsPoints()
+    {
+        DeathJobTests.Start();
+        int points = UserData.Instance.GetOptionValue(DataOptions.SkillPoints);
+        UserData.Instance.OptionAdd(DataOptions.Exp, 35);
+        Assert.Equal(2, UserData.Instance.GetOptionValue(DataOptions.Level));
+        Assert.Equal(points + 6, UserData.Instance.GetOptionValue(DataOptions.SkillPoints));
+        Assert.Contains("LevelUpPoints: 6", DeathJobTests.Type("wait 0.5\nscreen")[1]);
+    }
+
+    [Fact]
     public void ProfilesAreFoundAgainAfterARestart()
     {
         string prefs = Path.GetTempFileName();
