@@ -81,7 +81,8 @@ public class BubbleShield : MonoBehaviour
 
   private void OnGamePaused(bool pause)
   {
-    enabled = !pause;
+    // A bubble that was never spawned has no target and stays off.
+    enabled = !pause && _target != null;
   }
 
   private void OnDamaged(int dmg, Vector3 pos, PopTextType pop)

@@ -70,6 +70,30 @@ public class DeathJobTests
     }
 
     [Fact]
+    public void ShieldAdrenalineComesOffWithTheShieldAndAPauseLeavesAnUnspawnedBubbleAlone()
+    {
+        PlayerBehaviour p = Start();
+        Stat fireRate = p.g_totalAttributes.GetStat(StatType.FireRate);
+        int rate = fireRate.Value;
+        p.AddStatBonus(StatType.ShieldAdrenaline, 50, -1);
+        p.Damage(5, PopTextType.Damage); // the shield comes up
+        p.AddStatBonus(StatType.ShieldAdrenaline, 10, -1);
+        Assert.Equal(rate + 60, fireRate.Value);
+        p.ActivateShields(true);
+        p.ActivateShields(false);
+        Assert.Equal(rate, fireRate.Value);
+
+        GameObject bubble = Host.CreatePrefab("Bubble");
+        bubble.AddComponent<Renderer>();
+        Host.SetField(bubble.AddComponent<BubbleShield>(), "_obj", bubble.AddComponent<Hitable_Obj>());
+        Object.Instantiate(bubble);
+        GameDelta.ForcePause(true);
+        GameDelta.ForcePause(false);
+        Type("wait 0.1");
+        Assert.Empty(Rig.Errors);
+    }
+
+    [Fact]
     public void EnemiesKillThePlayerAndTheDragonKeepsTheRunsWaves()
     {
         string prefs = Path.GetTempFileName();
