@@ -8,9 +8,10 @@ public class ChangeMatOnStat : MonoBehaviour
 	private Material _initMat;
 
 	/// <summary>
-	/// Static, so instances created later in the same level start with the new material.
+	/// Static, one flag per stat, so instances created later in the same level start with the new
+	/// material only when their own stat was earned.
 	/// </summary>
-	private static bool _hasStat = false;
+	private static bool[] _hasStat = new bool[System.Enum.GetValues(typeof(StatType)).Length];
 	private bool _hasNewMat;
 
 	void Awake()
@@ -19,7 +20,7 @@ public class ChangeMatOnStat : MonoBehaviour
 		StatBonus.AddStatChangeListener(_stat,OnGetStat);
 		_initMat = _rend.material;
 		// Applies a stat that was earned before this object was created.
-		if(_hasStat)
+		if(_hasStat[(int)_stat])
 		{
 			_rend.material = _mat;
 		}
@@ -35,7 +36,7 @@ public class ChangeMatOnStat : MonoBehaviour
 	{
 		if(!_hasNewMat)
 		{
-			_hasStat = true;
+			_hasStat[(int)_stat] = true;
 			_hasNewMat = true;
 			_rend.material = _mat;
 		}
@@ -44,7 +45,7 @@ public class ChangeMatOnStat : MonoBehaviour
 	private void OnLoadLevel(Levels level)
 	{
 		// Each level load restores the original material and clears the earned state.
-		_hasStat = false;
+		System.Array.Clear(_hasStat, 0, _hasStat.Length);
 		_hasNewMat = false;
 		_rend.material = _initMat;
 	}

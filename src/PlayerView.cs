@@ -69,6 +69,8 @@ public class PlayerView : MonoBehaviour
 
 		transform = base.transform;
 		_initPos = transform.position;
+		// Until an unlock sets a target, the view eases towards where it starts.
+		_savedLockPos = _initPos;
 		PlayerBehaviour.OnPlayerInstanceSet += OnPlayerInstanceSet;
 		PlayerViewLocked += OnViewLocked;
 		// Stays off until a player exists, because LateUpdate reads _target.

@@ -54,6 +54,32 @@ public class PresentationJobTests
     }
 
     [Fact]
+    public void AStatsMaterialWaitsForItsOwnStatAndTheLockedViewStaysPut()
+    {
+        Rig.Fresh();
+        Material gold = new Material();
+        GameObject glow = Host.CreatePrefab("Glow");
+        ChangeMatOnStat change = glow.AddComponent<ChangeMatOnStat>();
+        Host.SetField(change, "_rend", glow.AddComponent<Renderer>());
+        Host.SetField(change, "_mat", gold);
+        change._stat = StatType.Armor;
+        Renderer armor = ((GameObject)UnityEngine.Object.Instantiate(glow)).GetComponent<Renderer>();
+        new StatBonus().AddItemAttribute(StatType.Armor, 1);
+        change._stat = StatType.Evade;
+        Renderer evade = ((GameObject)UnityEngine.Object.Instantiate(glow)).GetComponent<Renderer>();
+        Assert.Same(gold, armor.sharedMaterial);
+        Assert.NotSame(gold, evade.sharedMaterial);
+
+        GameObject view = Host.CreatePrefab("View");
+        view.AddComponent<PlayerView>();
+        view.transform.position = new Vector3(3f, 2f, -10f);
+        view = (GameObject)UnityEngine.Object.Instantiate(view);
+        Host.Send(view, "OnPlayerInstanceSet");
+        Host.Run(1f);
+        Assert.Equal(new Vector3(3f, 2f, -10f), view.transform.position);
+    }
+
+    [Fact]
     public void TheSceneryIsLaidOnLoadTheCameraShakesBackAndTheMenuLinksOut()
     {
         Assert.Contains("Log: OpenURL https://example.com/games", Play.Run("click MoreGames"));
