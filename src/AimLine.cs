@@ -4,7 +4,7 @@ using UnityEngine;
 public class AimLine : MonoBehaviour
 {
 	/// <summary>
-	/// Offset wraps once below -9, keeping the texture offset bounded as it scrolls.
+	/// Offset wraps once past 9 either way, keeping the texture offset bounded as it scrolls.
 	/// </summary>
 	private const int LOOP = -9;
 	private const float DEPTH = -1f;
@@ -101,9 +101,9 @@ public class AimLine : MonoBehaviour
 	{
 		// Uses the player delta time so the scroll follows player time scaling.
 		_mat.mainTextureOffset += Vector2.right * _offsetMoveSpeed * GameDelta.g_playerDTime;
-		if(_mat.mainTextureOffset.x < LOOP)
+		if(_mat.mainTextureOffset.x < LOOP || _mat.mainTextureOffset.x > -LOOP)
 		{
-			_mat.mainTextureOffset -= Vector2.right * LOOP;
+			_mat.mainTextureOffset = new Vector2(_mat.mainTextureOffset.x % LOOP, _mat.mainTextureOffset.y);
 		}
 	}
 	

@@ -104,6 +104,7 @@ public class BubbleShield : MonoBehaviour
     // Marks the user so StatusAffector skips status effects while the bubble is up.
     _user.HasBubbleShield = true;
     _savedMaxHealth = _obj.g_maxHealthInit;
+    _reflectDamage = 0;
     if(bonus != null)
     {
       _reflectDamage = bonus.GetStat(StatType.BubbleReflect).Value;

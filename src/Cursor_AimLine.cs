@@ -36,6 +36,8 @@ public class Cursor_AimLine : MonoBehaviour
     void OnDestroy()
     {
         _cursor.OnPlayerSet -= OnPlayerSet;
+        if (_player != null)
+            _player.Familiar.Gun.OnShotFired -= OnShotFired;
     }
 
     void LateUpdate()
@@ -48,10 +50,13 @@ public class Cursor_AimLine : MonoBehaviour
     private void OnPlayerSet(PlayerBehaviour p)
     {
         enabled = false;
+        _td.StopDelay();
         _status = AimlineStatus.Growing;
         // Every player assignment returns the line to its rest position and stops any running
         // animation.
         transform.localPosition = _initPos;
+        if (_player != null)
+            _player.Familiar.Gun.OnShotFired -= OnShotFired;
         _player = p;
         _player.Familiar.Gun.OnShotFired += OnShotFired;
     }

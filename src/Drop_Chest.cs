@@ -174,6 +174,12 @@ public class Drop_Chest : MonoBehaviour
 	{
 		if(!_opened)
 		{
+			// A preview already shown is hidden first, so a new one replaces it.
+			if(_hasSpell)
+			{
+				_lastUISpell.gameObject.SetActive(false);
+				_hasSpell = false;
+			}
 			if(UserData.Instance.TotalAttributes.GetStat(StatType.TransparentChests).Value > 0)
 			{
 				_renderer.material = _transparentMat;
@@ -386,7 +392,7 @@ public class Drop_Chest : MonoBehaviour
 	
 	private void PopTextEffect(PopTextType pType)
 	{
-		PopTextMgr.Instance.PopText(string.Empty, new Vector3(_itemSpawnPoint.position.x, _btnHeight - 1), pType);
+		PopTextMgr.Instance.PopText(string.Empty, new Vector3(_itemSpawnPoint.position.x, _itemSpawnPoint.position.y + _btnHeight - 1), pType);
 	}
 	
 	#region Props

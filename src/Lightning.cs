@@ -64,11 +64,14 @@ public class Lightning : MonoBehaviour
         switch (_state)
         {
             case LightningState.Appearing:
-                // Appearing eases opacity from 0 up to 1, Showing eases it from 1 back down to 0,
-                // and Fading keeps it at 0.
+                // Appearing eases opacity from 0 up to 1, Showing holds it at 1, and Fading eases
+                // it from 1 back down to 0.
                 percent = EaseFunctions.EaseQuad(_td.g_timer, _td.g_initTime, EaseType.EaseOut);
                 break;
             case LightningState.Showing:
+                percent = 1f;
+                break;
+            case LightningState.Fading:
                 percent = 1f - EaseFunctions.EaseQuad(_td.g_timer, _td.g_initTime, EaseType.EaseIn);
                 break;
             default:

@@ -31,7 +31,12 @@ public class Magnet : MonoBehaviour
 
   private void OnDisable()
   {
-    // Pulled drops lose the pull once the magnet goes away; their Pulled flag is left set here.
+    // Pulled drops lose the pull once the magnet goes away and can be pulled again.
+    for(int i = 0; i < _coinList.size; i++)
+    {
+      _coinList[i].OnDropDisposed -= OnCoinDisposed;
+      _coinList[i].Pulled = false;
+    }
     _coinList.Release();
   }
 

@@ -20,6 +20,8 @@ public class SpellKillOnStat : MonoBehaviour
   private void Awake()
   {
     _spell.OnSpellSpawned += OnSpellSpawn;
+    // A spell that ends any other way stops watching its user too.
+    _spell.OnSpellComplete += ClearUser;
     // The attached stat is kept when the spell is killed this way.
     _spell.GetComponent<AttachableStatAdd>().SubtractOnKill = false;
   }
@@ -27,6 +29,7 @@ public class SpellKillOnStat : MonoBehaviour
   private void OnDestroy()
   {
     _spell.OnSpellSpawned -= OnSpellSpawn;
+    _spell.OnSpellComplete -= ClearUser;
     ClearUser();
   }
 
