@@ -36,9 +36,9 @@ public class LBManager : MonoBehaviour
     private const string FORM_SORT = "FSort";
 
     // web urls
-    private const string URL_ADD = "http://scores.example/php/D_Game/DG_AddMobile.php";
-    private const string URL_GET = "http://scores.example/php/D_Game/DG_GetMobile.php";
-    private const string URL_CREATELB = "http://scores.example/php/D_Game/DG_CreateLBMobile.php";
+    private const string URL_ADD = "https://scores.example/php/D_Game/DG_AddMobile.php";
+    private const string URL_GET = "https://scores.example/php/D_Game/DG_GetMobile.php";
+    private const string URL_CREATELB = "https://scores.example/php/D_Game/DG_CreateLBMobile.php";
     private WWW _www;
 
     private static bool _isConnectingLB = false;

@@ -1,7 +1,7 @@
 // Stand-in for the game's leaderboard server (scores.example): a plain local program answering the three form posts
 // that LBManager sends, keeping boards and scores in memory only (they are gone when it stops). Not the real service.
 // Start: dotnet run --project stubs/ScoreServer -- [PORT]   (or env PORT; default 5080). First stdout line: "Listening on http://127.0.0.1:PORT/".
-// Point the game at it with SCORES_SERVER=http://127.0.0.1:PORT (the WWW stand-in swaps it for http://scores.example).
+// Point the game at it with SCORES_SERVER=http://127.0.0.1:PORT (the WWW stand-in swaps it for https://scores.example).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine.WWW): posts a form over real HTTP in the background; a coroutine yielding it waits for isDone.
-// The env var SCORES_SERVER (e.g. http://127.0.0.1:5080) replaces the "http://scores.example" prefix; without it the request goes as is.
+// The env var SCORES_SERVER (e.g. http://127.0.0.1:5080) replaces the "https://scores.example" prefix; without it the request goes as is.
 using System;
 using System.Net.Http;
 using System.Threading;
@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class WWW : IDisposable
     {
-        private const string ScoresHost = "http://scores.example";
+        private const string ScoresHost = "https://scores.example";
         private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
 
         private readonly CancellationTokenSource _cancel = new CancellationTokenSource();
