@@ -62,6 +62,7 @@ public class EnvironmentManager : MonoBehaviour {
 	private void Update() {
 		float pos = _target.position.x;
 		float diff = _length / 2f;
+		int halfWay = Mathf.FloorToInt(_environments.Length / 2f);
 		if (pos < _currentOffset - diff) {
 			_currentPos--;
 			Transform temp = _orderedEnvironments[_orderedEnvironments.Length - 1];
@@ -69,9 +70,9 @@ public class EnvironmentManager : MonoBehaviour {
 				_orderedEnvironments[i] = _orderedEnvironments[i - 1];
 			}
 			_orderedEnvironments[0] = temp;
-			// The recycled piece goes one length before the new centre; the right branch places it
-			// one length after.
-			_orderedEnvironments[0].position = new Vector3(_length * (_currentPos - 1), 0f, 0f);
+			// The recycled piece goes to the far end, as Start laid them: halfWay lengths before the
+			// new centre; the right branch places it the rest of the pieces after.
+			_orderedEnvironments[0].position = new Vector3(_length * (_currentPos - halfWay), 0f, 0f);
 			UpdateOffset();
 		} else if (pos > _currentOffset + diff) {
 			_currentPos++;
@@ -80,7 +81,7 @@ public class EnvironmentManager : MonoBehaviour {
 				_orderedEnvironments[i] = _orderedEnvironments[i + 1];
 			}
 			_orderedEnvironments[_orderedEnvironments.Length - 1] = temp;
-			_orderedEnvironments[_orderedEnvironments.Length - 1].position = new Vector3(_length * (_currentPos + 1), 0f, 0f);
+			_orderedEnvironments[_orderedEnvironments.Length - 1].position = new Vector3(_length * (_currentPos + _environments.Length - 1 - halfWay), 0f, 0f);
 			UpdateOffset();
 		}
 	}

@@ -66,6 +66,8 @@ public class GameMessage : MonoBehaviour
 		if (!g_isRunning)
 		{
 			NGUITools.SetActive(gameObject, true);
+			// Updates may have been stopped by a death.
+			enabled = true;
 			SetAlpha(0f);
 			_label.text = text;
 			_delayAppear.StartDelay(_appearTime);
@@ -79,8 +81,12 @@ public class GameMessage : MonoBehaviour
     private void StopMessages()
     {
         SetAlpha(0f);
-        // On player death the queue is dropped, updates stop and the object is deactivated.
+        // On player death the queue is dropped, the timers and updates stop and the object is
+        // deactivated, so the next message shows from the start.
         _lQueudMessages.Clear();
+        _delayAppear.StopDelay();
+        _delayShow.StopDelay();
+        _delayDisappear.StopDelay();
         enabled = false;
 		NGUITools.SetActive(gameObject, false);
     }

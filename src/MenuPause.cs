@@ -35,10 +35,11 @@ public class MenuPause : MonoBehaviour
 	}
 	void OnPlayerDeath()
 	{
-		_playerDead = true;
-		// Unpausing on death lets the game and death menu proceed with the pause menu hidden.
+		// Unpausing on death lets the game and death menu proceed with the pause menu hidden; the
+		// flag is set after, so that unpause still hides it.
 		if (GameDelta.g_isPaused)
 			GameDelta.Pause(false);
+		_playerDead = true;
 	}
 	void OnGamePaused(bool pause)
 	{

@@ -41,6 +41,8 @@ public class TextPopNewBS : MonoBehaviour
 		_label.text = msg;
 		_label.alpha = _initAlpha;
 		_status = ShowStatus.Appearing;	
+		// A message still fading from the last pop stops fading: the alpha holds for _showTime.
+		enabled = false;
 		_td.StartDelay(_showTime);
 	}
 

@@ -17,9 +17,13 @@ public class TweenMoveToTarget : MonoBehaviour
 
 	private void Awake()
 	{
-		enabled = false;
-		// Init also runs from MoveToTarget when that is called before Awake.
-		Init();
+		// Init also runs from MoveToTarget when that is called before Awake; a move started there
+		// goes on.
+		if (transform == null)
+		{
+			enabled = false;
+			Init();
+		}
 	}
 
 	private void Update()
@@ -61,11 +65,18 @@ public class TweenMoveToTarget : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Always writes world position, even when _localSpace is set.
+	/// Writes the start in whichever space the tween uses.
 	/// </summary>
 	public void ResetPosition()
 	{
-		transform.position = _startPos;
+		if (_localSpace)
+		{
+			transform.localPosition = _startPos;
+		}
+		else
+		{
+			transform.position = _startPos;
+		}
 	}
 
 	public void MoveToTarget(Vector3 target, Vector3 startPos)
@@ -89,6 +100,6 @@ public class TweenMoveToTarget : MonoBehaviour
 	public void MoveToTarget(Vector3 target)
 	{
 		// Starts from the current position in whichever space the tween uses.
-		MoveToTarget(target, _localSpace ? transform.localPosition : transform.position);
+		MoveToTarget(target, _localSpace ? base.transform.localPosition : base.transform.position);
 	}
 }

@@ -156,10 +156,14 @@ public class VFX : MonoBehaviour
 			_pController[i].Play();
 		}
 		// Non-looping effects start their completion checks now; looping ones only after
-		// StopEmission.
+		// StopEmission, so a stop timer left from a previous use is cancelled.
 		if (!_hasLoopParticles)
 		{
 			_tdCheckActive.StartDelay(_longestLifetime);
+		}
+		else
+		{
+			_tdCheckActive.StopDelay();
 		}
 	}
 

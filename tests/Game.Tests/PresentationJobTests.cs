@@ -1,4 +1,4 @@
-// Jobs J14, J12, J25 in-process (music, saves and the camera aren't on `screen`): the start's scenes, driven by typed commands.
+// Jobs J14, J12, J25 in-process (music, saves, the camera and the presentation parts aren't on `screen`): the start's scenes, driven by typed commands, or parts built alone.
 using System;
 using System.IO;
 using System.Linq;
@@ -67,5 +67,68 @@ public class PresentationJobTests
         DeathJobTests.Type("wait 1");
         Assert.NotEqual(start, shaken);
         Assert.Equal(start, cam.localPosition);
+    }
+
+    [Fact]
+    public void DyingWhilePausedLeavesOnlyTheDeathMenu()
+    {
+        DeathJobTests.Start();
+        DeathJobTests.Type("press Pause");
+        // As a kill zone does: the death comes at once, though the game is paused.
+        PlayerBehaviour.Instance.Kill(true);
+        string s = DeathJobTests.Type("wait 6\nscreen")[1];
+        Assert.Contains("DeathTitle: Game over", s);
+        Assert.DoesNotContain("PauseTitle", s);
+    }
+
+    // An inactive object with components whose fields are set; it wakes when activated.
+    static T Part<T>(string name, params object[] fields) where T : Component
+    {
+        GameObject go = Scenes.Obj(name);
+        go.SetActive(false);
+        return go.Add<T>(fields);
+    }
+
+    [Fact]
+    public void RepeatedMessagesEffectsTweensAndLongSceneryKeepTheirTiming()
+    {
+        Rig.Fresh();
+        // A message posted after a death shows; a pop text popped again while fading holds its alpha.
+        UIPanel panel = Scenes.Obj("Panel").Add<UIPanel>();
+        GameMessage msg = Part<GameMessage>("Msg", "_panel", panel, "_label", Scenes.Label(null, "MsgText", ""));
+        TextPopNewBS pop = Part<TextPopNewBS>("Pop", "_label", Scenes.Label(null, "PopText", ""), "_anim", Scenes.Anim(Scenes.Obj("PopAnim"), "Pop", 0.2f));
+        // A looping effect stopped, then played again before its stop timer ends.
+        VFX vfx = Part<VFX>("Fx");
+        vfx.gameObject.Add<ParticleSystem>("loop", true, "startLifetime", 1f);
+        // Five pieces of scenery, 10 long, the camera then past the centre; a local tween under a parent at x 5, moved before it wakes.
+        Transform[] pieces = Enumerable.Range(0, 5).Select(i => Scenes.Obj("Piece" + i).transform).ToArray();
+        EnvironmentManager env = Part<EnvironmentManager>("Env", "_length", 10f, "_environments", pieces);
+        TweenMoveToTarget tween = Part<TweenMoveToTarget>("Tween", "_moveTime", 1f, "_localSpace", true);
+        tween.transform.parent = Scenes.Obj("TweenParent", null, 5f).transform;
+        tween.transform.localPosition = Vector3.zero;
+        tween.MoveToTarget(Vector3.right * 2f);
+        foreach (Component c in new Component[] { msg, pop, vfx, env, tween }) c.gameObject.SetActive(true);
+        msg.ShowMessage("first");
+        pop.PopMessage("first");
+        vfx.Play();
+        vfx.StopEmission();
+        Host.Run(0.5f);
+        float eased = tween.transform.localPosition.x;
+        tween.ResetPosition();
+        Vector3 reset = tween.transform.localPosition;
+        Messenger.Broadcast(Messages.PLAYER_DEATH);
+        msg.ShowMessage("second");
+        vfx.Play();
+        Host.SetField(env, "_target", Scenes.Obj("Cam", null, 6f).transform);
+        env.enabled = true;
+        Host.Run(0.7f);
+        pop.PopMessage("second");
+        Host.Run(0.5f);
+        Assert.True(panel.alpha > 0.5f, "message " + panel.alpha);
+        Assert.Equal(1f, pop._label.alpha);
+        Assert.True(vfx.gameObject.activeSelf, "effect");
+        Assert.True(eased > 0.2f && eased < 1.8f, "eased " + eased);
+        Assert.Equal(Vector3.zero, reset);
+        Assert.Equal(new[] { -10f, 0f, 10f, 20f, 30f }, pieces.Select(p => p.position.x).OrderBy(x => x));
     }
 }
