@@ -110,9 +110,10 @@ public class DropDisplay : MonoBehaviour {
 
     public void OnBtnPressed(bool press)
     {
-        if (press != _pressed)
+        // Only a press of a tile not already pressed shows it; a release keeps the highlight.
+        if (press && press != _pressed)
         {
-            press = _pressed;
+            _pressed = press;
 
             // Un-highlights the previously pressed tile before this one takes over the shared
             // callback.

@@ -37,8 +37,11 @@ public class MenuDragons : MonoBehaviour
 	void OnEnable()
 	{
 		// Clears the old highlight before reading the saved choice; an out-of-range saved index
-		// leaves nothing selected.
-		_dragonBtns[_selection].Select(false);
+		// leaves nothing selected, and nothing to clear later.
+		if (_selection < _dragonBtns.Length)
+		{
+			_dragonBtns[_selection].Select(false);
+		}
 		_selection = UserData.Instance.StartingDragon;
 		if (_selection < _dragonBtns.Length)
 		{
@@ -50,7 +53,10 @@ public class MenuDragons : MonoBehaviour
 	{
 		if (dragonNum != _selection)
 		{
-			_dragonBtns[_selection].Select(false);
+			if (_selection < _dragonBtns.Length)
+			{
+				_dragonBtns[_selection].Select(false);
+			}
 			_selection = dragonNum;
 			SelectDragon();
 		}

@@ -16,7 +16,7 @@ public class PurchaseMinLevelSetter : MonoBehaviour {
   /// Hides Component.transform with a cached reference for use in Update.
   /// </summary>
   private new Transform transform;
-  private float _lastPos;
+  private float _lastPos = float.NaN;
   private ShowState _state = ShowState.Hidden;
 
   void Awake() {
@@ -59,8 +59,8 @@ public class PurchaseMinLevelSetter : MonoBehaviour {
     }
   }
   /// <summary>
-  /// Work happens only when x changes. _lastPos starts at 0, so an object sitting at x = 0 sees no
-  /// change on its first frame.
+  /// Work happens only when x changes. _lastPos starts as no number, so the first frame always
+  /// counts as a change, wherever the object sits.
   /// </summary>
   void Update() {
     float posX = transform.position.x;

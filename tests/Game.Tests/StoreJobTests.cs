@@ -99,4 +99,38 @@ public class StoreJobTests
         Assert.DoesNotContain("Item0Locked", s[5]);
         Assert.Contains("StatsItemName: ???", s[6]);
     }
+
+    [Fact]
+    public void ATileTellsOnceTheCentreTierShowsAndAPickBeyondThePickersButtonsIsHarmless()
+    {
+        // In-process: the first item tile pressed and released sends its description once.
+        DeathJobTests.Start("press Stats\nwait 1");
+        int told = 0;
+        Callback<Spell, string> count = (spell, info) => told++;
+        Messenger<Spell, string>.AddListener(Messages.SPELL_DESCRIPTION_PANEL, count);
+        DeathJobTests.Type("press Item0\nrelease Item0");
+        Messenger<Spell, string>.RemoveListener(Messages.SPELL_DESCRIPTION_PANEL, count);
+        // The defence tier sits at x 0, inside the strip: its skills' displays show.
+        DeathJobTests.Start("press Skills\nwait 1");
+        bool shown = GameObject.Find("SkillShieldTimeIcon(Clone)") != null;
+        // Dragon 1 saved as the pick, in a picker with dragon 0's button only: opened twice, then the button pressed.
+        Rig.Fresh();
+        Rig.Dragons(Scenes.Dragon("Ember", Color.red), Scenes.Dragon("Frost", Color.blue));
+        UserData.Instance.UnlockDragon(1);
+        UserData.Instance.StartingDragon = 1;
+        GameObject menu = Scenes.Obj("Dragons");
+        menu.SetActive(false);
+        Scenes.DragonButton(menu, 0);
+        UILabel name = Scenes.Label(menu, "DragonName", "");
+        menu.Add<MenuDragons>("_btnDisable", Scenes.Btn(menu, "Go", "Go"), "_btnNotAvailable", Scenes.Label(menu, "NotAvailable", "Locked"), "_name", name,
+            "_bkgSprite", menu.Add<UISprite>());
+        menu.SetActive(true);
+        menu.SetActive(false);
+        menu.SetActive(true);
+        Host.Send(GameObject.Find("Dragon0"), "OnPress", true);
+        Assert.Equal(1, told);
+        Assert.True(shown, "tier at 0");
+        Assert.Empty(Rig.Errors);
+        Assert.Equal("Ember", name.text);
+    }
 }
