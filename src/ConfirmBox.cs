@@ -98,14 +98,16 @@ public class ConfirmBox : MonoBehaviour
 	{
 		if (press)
 		{
-			if (OnClickConfirm != null)
-			{
-				OnClickConfirm();
-				// Cleared after firing so a stale callback can never run on a later close.
-				OnClickConfirm = null;
-			}
+			// Cleared and closed before firing, so a stale callback can never run on a later close
+			// and a callback that opens the box again keeps its new question.
+			Action confirm = OnClickConfirm;
+			OnClickConfirm = null;
 			NGUITools.SetActive(gameObject, false);
 			_isOpen = false;
+			if (confirm != null)
+			{
+				confirm();
+			}
 		}
 	}
 	void OnCancel(bool press)

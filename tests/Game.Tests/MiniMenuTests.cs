@@ -30,4 +30,16 @@ public class MiniMenuTests
         Assert.Equal(new[] { true, false }, told);
         Assert.Empty(Rig.Errors);
     }
+
+    [Fact]
+    public void AConfirmThatAsksAgainKeepsTheNewQuestionOpen()
+    {
+        DeathJobTests.Start("");
+        bool second = false;
+        ConfirmBox.Open(() => ConfirmBox.Open(() => second = true, "Sure?"), "First?");
+        string s = DeathJobTests.Type("press Confirm\nscreen")[1];
+        DeathJobTests.Type("press Confirm");
+        Assert.Contains("Question: Sure?", s);
+        Assert.True(second);
+    }
 }
