@@ -8,7 +8,7 @@ public class SceneFogSetter : MonoBehaviour {
 
   #region Monobehavior Callbacks
   void Awake() {
-    _render = _mobile;
+    _render = (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer) ? _mobile : _standalone;
 
     _render.Apply();
 

@@ -1,10 +1,16 @@
-// Stand-in for the Unity engine (UnityEngine.Application, NetworkReachability): level loading by registered scene name, the log callback, and the settings the scripts read.
+// Stand-in for the Unity engine (UnityEngine.Application, NetworkReachability, RuntimePlatform): level loading by registered scene name, the log callback, and the settings the scripts read.
 namespace UnityEngine
 {
     public enum NetworkReachability
     {
         NotReachable,
         ReachableViaLocalAreaNetwork
+    }
+
+    public enum RuntimePlatform
+    {
+        Android,
+        IPhonePlayer
     }
 
     public static class Application
@@ -17,6 +23,8 @@ namespace UnityEngine
         public static bool isLoadingLevel { get; internal set; }
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability { get; internal set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+        // The game is built for phones: the host plays an Android device.
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
         // The load happens at the end of the frame (see Engine).
         public static void LoadLevel(string name)
