@@ -35,12 +35,12 @@ public class AnimChangeSpeedOnLoop : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks a new random speed each loop. The delay is length times speed, so with a length of 2
-    /// and speed 1.5 the next pick comes after 3 seconds.
+    /// Picks a new random speed each loop. The delay is length divided by speed (one loop), so with
+    /// a length of 2 and speed 1.5 the next pick comes after 1.33 seconds.
     /// </summary>
     private void StartDelay()
     {
         _animState.speed = _speedOffset.RandomValue;
-        _tdLoop.StartDelay(_animState.length * _animState.speed);
+        _tdLoop.StartDelay(_animState.length / _animState.speed);
     }
 }

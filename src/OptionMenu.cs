@@ -25,8 +25,7 @@ public class OptionMenu : MonoBehaviour {
 		PlayerNameMenu.OnPlayerCreated -= OnPlayerNameCreated;
 		_confirm.OnButtonPress -= OnBtnPress;
 		_music.RemoveSliderListener(OnMusicVolChanged);
-		// Only the music listener is removed here; the sfx listener added in Awake stays on the
-		// slider.
+		_sfx.RemoveSliderListener(OnSFXVolChanged);
 		UserData.OnDataLoaded -= OnDataLoaded;
 	}
 

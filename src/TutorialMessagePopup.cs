@@ -108,6 +108,9 @@ public class TutorialMessagePopup : MonoBehaviour
 
     private void Show()
     {
+        // A pop-up hidden before plays forward again and can be hidden again.
+        _hiding = false;
+        _anim[_animName].speed = 1;
         NGUITools.SetActive(gameObject, true);
         SoundFactory.Instance.PlayCommonSound(_soundPopup);
     }

@@ -141,14 +141,14 @@ public class UIPlayer : MonoBehaviour {
 	}
 
 	public void Init(PlayerBehaviour player) {
-		// Applies the current pause state before subscribing, so a HUD created during pause starts
-		// right.
+		// Applies the current pause state (which reads the player) before subscribing, so a HUD
+		// created during pause starts right.
+		_player = player;
 		OnGamePaused(GameDelta.g_isPaused);
 
 		_playerCharm.Init(player);
 
 		GameDelta.OnPaused += OnGamePaused;
-		_player = player;
 		InitController(_player.playerController);
 
 		_player.OnHealthChanged += OnHealthUpdated;
