@@ -220,14 +220,14 @@ public class Abstract_Enemy : Hitable_Obj
         ChangeToColliders(false);
 
         _hitFloorDead = false;
-        _wasWarped = false;
         _isExploded = false;
 
         AttackComplete();
 
         RigidBody.isKinematic = false;
-        // _wasWarped was cleared two lines up, so this always picks a fresh random direction.
+        // A warped enemy keeps the direction Warp gave it, toward the screen; others pick one at random.
         if (!_wasWarped) DirX = ((int)(Random.value * 2) - 1) | 1;
+        _wasWarped = false;
 
         // Max health scales with wave difficulty, current size and the player's enemy-health stat.
         base.Reset(g_maxHealthInit * EnemyManager.WaveDifficultyMultiplier * CurrentSize * UserData.Instance.TotalAttributes.GetStat(StatType.EnemyHealthLower).ValuePercent);

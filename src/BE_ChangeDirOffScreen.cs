@@ -46,7 +46,7 @@ public class BE_ChangeDirOffScreen : HitableBehaviour
 
             OnObjSizeChange();
         }
-        else if(_waitForDir != DirChangeWait.None)
+        else
         {
             if (_updateWithSizeChange)
             {

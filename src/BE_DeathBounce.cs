@@ -35,7 +35,7 @@ public class BE_DeathBounce : HitableBehaviour
             case HitFloorStatus.Landed:
                 Obj.DirY = 1;
                 Obj.RigidBody.angularVelocity = Obj.RigidBody.velocity.x * _bounceSpinDamp;
-                Obj.AddForce(new Vector2(Obj.RigidBody.velocity.x * _bounceStrength, -Obj.RigidBody.velocity.y * _bounceStrength), ForceMode.VelocityChange);
+                Obj.AddForce(new Vector2(0f, -Obj.RigidBody.velocity.y * _bounceStrength), ForceMode.VelocityChange);
                 break;
             default:
                 break;

@@ -76,15 +76,15 @@ public class HitableBehaviourManager : MonoBehaviour
 	//Change the main behaviours
 	private void ChangeBehaviour(HitableBehaviourState state)
 	{
+		//If Enemy is charmed, always switch back to default on attacks
+		if (_obj.IsCharmed && IsAttackState(state))
+		{
+			state = HitableBehaviourState.Default;
+		}
+
 		// States with no container are ignored and the current behaviour keeps running.
 		if (_states[(int)state] != null)
 		{
-			//If Enemy is charmed, always switch back to default on attacks
-			if (_obj.IsCharmed && IsAttackState(state))
-			{
-				state = HitableBehaviourState.Default;
-			}
-
 			//Stop previous behaviour
 			if (_prevMainBehaviour!=null)
 				_prevMainBehaviour.StopBehaviour();

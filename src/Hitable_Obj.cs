@@ -455,9 +455,9 @@ public class Hitable_Obj : MonoBehaviour
 
 	protected virtual void OnObjScale()
 	{
-		// Sets the size field directly without rescaling the transform or raising OnSizeChange.
+		// Through CurrentSize, so the transform is rescaled and OnSizeChange raised.
 		_currentSizeOffset = Random.Range(-_sizeOffset,_sizeOffset);
-		_currentSize = 1+_currentSizeOffset;
+		CurrentSize = 1+_currentSizeOffset;
 	}
 
 	protected virtual void Dispose()
