@@ -9,9 +9,6 @@ public class BulletSpawnEnemy : MonoBehaviour {
 	public BulletEvent _bEvent = BulletEvent.OnSpawn;
 
 	void Awake() {
-		// Every bullet spawn reports one added enemy, whichever event actually creates the enemy.
-		_bullet.OnBulletSpawned += OnBSpawn;
-
 		// Only the chosen event gets a handler, and OnDestroy removes it with the same switch.
 		switch(_bEvent) {
 		
@@ -31,8 +28,6 @@ public class BulletSpawnEnemy : MonoBehaviour {
 	}
 
 	void OnDestroy() {
-		_bullet.OnBulletSpawned -= OnBSpawn;
-
 		switch(_bEvent) {
 		
 		case BulletEvent.OnSpawn:
@@ -68,9 +63,11 @@ public class BulletSpawnEnemy : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The enemy takes the bullet's position and velocity after Reset, so Reset cannot clear them.
+	/// Each enemy made reports one added enemy. The enemy takes the bullet's position and velocity
+	/// after Reset, so Reset cannot clear them.
 	/// </summary>
 	void SpawnEnemy() {
+		OnBSpawn();
 		Abstract_Enemy e = EnemyFactory.Instance.GetEnemy(_enemy);
 		e.SetPos(_bullet.Position, false);
 		e.Reset();

@@ -70,9 +70,9 @@ public class CreateEnemyOnEvent : MonoBehaviour
 
             for (int n = 0; n < _enemiesToAdd[i].Length; n++)
             {
-                // After the loops this holds only the last entry's count, and that count is what
+                // After the loops this holds every entry's count, and that total is what
                 // ENEMIES_ADDED broadcasts.
-                _totalEnemies = _enemyList[i].TotalEnemies;
+                _totalEnemies++;
                 _enemiesToAdd[i][n] = _enemyList[i]._enemyType;
             }
         }

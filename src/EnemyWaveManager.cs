@@ -40,9 +40,9 @@ public class EnemyWaveManager : MonoBehaviour, IWaveListener {
 	void OnEnable() {
 		_state = WaveState.Enemy;
 		_currentWaveNum = 0;
-		// _canSkip starts true, so the continue message finishes the set even before the final
-		// wave is reached.
-		_canSkip = true;
+		// Skipping opens only when the final wave completes, so the continue message cannot finish
+		// the set while its waves still run.
+		_canSkip = false;
 		if (_finalWave.Length > 0) {
 			Messenger.AddListener(Messages.END_BOSS_CONTINUE, SkipCountdown);
 		}

@@ -1,12 +1,13 @@
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
-// Jobs J1, J2, J3, J12, J13 typed from the start, as a player would, read off `screen`.
+// Jobs J1, J2, J3, J12, J13 typed from the start, as a player would, read off `screen`; wave counts called directly in Game.
 public class StartJobTests
 {
     // A new profile named Bob, then Game without the dragon (the tutorial was never offered).
-    const string NewGame = "press Play\npress Go\ntype Name Bob\npress Confirm\nwait 0.5\npress Go\n";
+    internal const string NewGame = "press Play\npress Go\ntype Name Bob\npress Confirm\nwait 0.5\npress Go\n";
 
     static string[] Screens(string output)
     {
@@ -61,5 +62,36 @@ public class StartJobTests
         string output = Play.Run("press Options\nwait 0.5\nscreen", prefs);
         Assert.Contains("Music: 0.3", output);
         Assert.Contains("Sound: 0\n", output);
+    }
+
+    [Fact]
+    public void TheContinueWaitsForTheFinalWaveAndEnemyCountsFollowTheEnemiesMade()
+    {
+        DeathJobTests.Start(NewGame + "wait 3");
+        Messenger.Broadcast(Messages.END_BOSS_CONTINUE);
+        Assert.Contains(Object.FindObjectsOfType<EnemyWaveManager>(), w => w.name.StartsWith("WavesA"));
+
+        int added = 0, afterEgg;
+        Callback<int> count = n => added += n;
+        Messenger<int>.AddListener(Messages.ENEMIES_ADDED, count);
+        // A bullet that makes a zombie where it hits, fired into the sky: no zombie, so none counted.
+        Bullet egg = Scenes.BulletPrefab("Egg", 1, 0.1f);
+        egg.gameObject.Add<BulletSpawnEnemy>("_bullet", egg, "_enemy", EnemyType.Zombie, "_bEvent", BulletEvent.OnHit);
+        Bullet b = ((GameObject)Object.Instantiate(egg.gameObject)).GetComponent<Bullet>();
+        b.Spawn(new Vector3(0f, 50f, 0f), Vector2.up, BulletShooter.Enemy);
+        b.Dispose();
+        afterEgg = added;
+        // An enemy that makes two zombies and an orc a while after it dies.
+        GameObject p = Scenes.Prefab("Splitter", Scenes.Hitable);
+        p.Add<Rigidbody2D>("gravityScale", 0f);
+        p.Add<Renderer>();
+        p.Add<Abstract_Enemy>("_maxHealth", 20);
+        p.Add<CreateEnemyOnEvent>("_enemyList", new[] { Scenes.Spawn(EnemyType.Zombie, 2, 0f, 0f), Scenes.Spawn(EnemyType.Orc, 1, 0f, 0f) }, "_spawnDelay", 60f);
+        Abstract_Enemy e = ((GameObject)Object.Instantiate(p)).GetComponent<Abstract_Enemy>();
+        e.Reset();
+        e.Damage(100, PopTextType.Damage);
+        Messenger<int>.RemoveListener(Messages.ENEMIES_ADDED, count);
+        Assert.Equal(0, afterEgg);
+        Assert.Equal(3, added);
     }
 }
