@@ -69,8 +69,10 @@ public class BulletBounce : MonoBehaviour {
 			// the same target again on the spot.
 			b.AddToDamagedObjects(_b.DamagedObjects, 0.1f);
 			b.SetBonusBulletStats(_b.BonusStats);
+			// The shooter is read before NewBullet moves _b to the new bullet.
+			BulletShooter shooter = _b.BulletShooter;
 			NewBullet(b);
-			b.Spawn(spawnPos, velocity, _b.BulletShooter);
+			b.Spawn(spawnPos, velocity, shooter);
 			_timesBounced++;
 		} else {
 			gameObject.SetActive(false);

@@ -12,7 +12,8 @@ public class BulletSpawnBullet : MonoBehaviour {
 	private Transform _bSpawnTransform;
 
 	/// <summary>
-	/// Only the latest child is tracked, so disposing the parent disposes just that one.
+	/// Only the latest child is tracked, so disposing the parent disposes just that one; it is
+	/// dropped once it disposes itself, since the pool may hand it to another spawner.
 	/// </summary>
 	private Bullet _bSpawn;
 
@@ -32,6 +33,7 @@ public class BulletSpawnBullet : MonoBehaviour {
     void OnBulletSpawn()
     {
         _bSpawn = GameObjectFactory.GetObjectInstance(_bulletSpawn.gameObject, true).GetComponent<Bullet>();
+        _bSpawn.OnBulletDisposed += OnSpawnDisposed;
 
         // Copied before Spawn so the child starts with the parent's bonus stats.
         _bSpawn.BonusStats = _bulletParent.BonusStats;
@@ -42,9 +44,15 @@ public class BulletSpawnBullet : MonoBehaviour {
 
     void OnBulletDisposed()
     {
-		// Stays null until the parent spawns at least once.
+		// Null until the parent spawns, and again once the child has disposed itself.
 		if(_bSpawn != null) {
 			_bSpawn.Dispose();
 		}
+    }
+
+    void OnSpawnDisposed()
+    {
+        _bSpawn.OnBulletDisposed -= OnSpawnDisposed;
+        _bSpawn = null;
     }
 }

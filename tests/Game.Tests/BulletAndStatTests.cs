@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class BulletAndStatTests
@@ -41,5 +42,30 @@ public class BulletAndStatTests
         stats.AddItemAttribute(StatType.FireRate, 5);
         Assert.Equal(0, total);
         Assert.Equal(0, anyTotal);
+    }
+
+    [Fact]
+    public void ABouncedShotKeepsItsShooterAndAChildBulletIsLetGoOnceItDisposes()
+    {
+        PlayerBehaviour player = DeathJobTests.Start();
+        StatBonus stats = new StatBonus();
+        stats.AddItemAttribute(StatType.BulletBounce, 1);
+        Bullet main = BulletFactory.Instance.GetMainBullet(stats);
+        Bullet[] before = UnityEngine.Object.FindObjectsOfType<Bullet>();
+        // Shot at the player as an enemy's, it bounces off as the enemy's.
+        main.Spawn(player.ObjectCenter, -Vector2.up, BulletShooter.Enemy);
+        Assert.Equal(BulletShooter.Enemy, UnityEngine.Object.FindObjectsOfType<Bullet>().Except(before).Single().BulletShooter);
+
+        // Two bullets that each carry a child; the first one's child disposes and is reused by the second.
+        Bullet child = Scenes.BulletPrefab("Child", 1, 0.1f), parent = Scenes.BulletPrefab("Parent", 1, 0.1f);
+        parent.gameObject.Add<BulletSpawnBullet>("_bulletParent", parent, "_bulletSpawn", child);
+        Bullet a = ((GameObject)UnityEngine.Object.Instantiate(parent.gameObject)).GetComponent<Bullet>();
+        Bullet b = ((GameObject)UnityEngine.Object.Instantiate(parent.gameObject)).GetComponent<Bullet>();
+        a.Spawn(new Vector3(0f, 50f, 0f), Vector2.up, BulletShooter.Player, false);
+        Bullet kid = UnityEngine.Object.FindObjectsOfType<Bullet>().Single(x => x.name.StartsWith("Child"));
+        kid.Dispose();
+        b.Spawn(new Vector3(0f, 50f, 0f), Vector2.up, BulletShooter.Player, false);
+        a.Dispose();
+        Assert.True(kid.gameObject.activeSelf);
     }
 }
