@@ -101,6 +101,8 @@ public class FX_Enemy : MonoBehaviour
                 if (status == HitFloorStatus.Landed)
                 {
                     SoundFactory.Instance.PlayCommonSound(_audioLand);
+                    if (_vfxLand != null)
+                        ParticleFactory.CreateParticle(_vfxLand._vfx, _vfxLand._centerOffset + _enemy.ObjectCenter, _vfxLand._scaleAdjust * _enemy.CurrentSize);
                 }
             }
             else

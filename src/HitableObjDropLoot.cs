@@ -44,7 +44,7 @@ public class HitableObjDropLoot : MonoBehaviour
 	private void OnDestroy()
 	{
 		_hitableObj.OnObjectDropLoot -= DropLoot;
-		_hitableObj.OnForceDrop -= DropLoot;
+		_hitableObj.OnObjectReset -= OnReset;
 		
 		if(_canForceDrop)
 		{

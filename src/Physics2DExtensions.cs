@@ -35,7 +35,7 @@ public static class Physics2DExtensions {
 		//Returns a 2d vector.
 		//Origin is the origin. Target is the object's target.
 		//timeToTarget is the amount of distance of time it takes for object to go from origin to target.
-		//dropSpeed is the speed of the object falling (9.81f is 2d earth gravity in Physics_2D)
+		//dropSpeed is the object's vertical acceleration, negative downward (-9.81f is 2d earth gravity in Physics_2D)
 		
 		Vector2 dist = (Vector2)(target - origin);
 		Vector2 dist2 = dist;

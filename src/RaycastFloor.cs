@@ -91,7 +91,7 @@ public class RaycastFloor : MonoBehaviour
         set
         {
             // Turns the check back on right away if the enemy is already falling.
-            if (_enemy.DirY < 0)
+            if (value && _enemy.DirY < 0)
             {
                 enabled = true;
             }

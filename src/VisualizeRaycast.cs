@@ -18,10 +18,11 @@ public class VisualizeRaycast {
             shape.renderer.material = mat;
         }
         Vector3 localScale;
-        // Radius 0.5 with p1 and p2 two units apart and distance 10 gives a scale of (1, 3, 11).
+        // The cylinder is two units tall along local y, so y is halved. Radius 0.5 with p1 and p2
+        // two units apart and distance 10 gives a scale of (1, 1.5, 11).
         float width = radius*2f;
         localScale.x = width;
-        localScale.y = Vector3.Distance(p2, p1) + width;
+        localScale.y = (Vector3.Distance(p2, p1) + width)/2f;
         localScale.z = distance + width;
         shape.localScale = localScale;
         // Centres the shape midway between the start capsule centre and the end of the sweep.
