@@ -80,23 +80,23 @@ public class StoreJobTests
     [Fact]
     public void StatsShowTheRunsItemsAndGamesAndPageThroughTheDragonsAndItems()
     {
-        // Opened before the runs, then after three games that found Venom (item 0).
+        // Opened before the runs, then after three games that found the Frost item (item 3).
         string quit = "drag Shoot 0.75\npress Shoot\nwait 5\npress Pause\npress Quit\npress Confirm\nwait 2\n";
         string again = "press Play\nwait 0.5\npress Go\nwait 3\n" + quit;
         string[] s = Screens(Play.Run("press Stats\nwait 1\nscreen\npress StatsClose\nwait 1\n" + Play.ToGame + quit + again + again +
-            "press Stats\nwait 1\nscreen\npress StatsNext\nscreen\npress StatsNext\nscreen\npress Item0\nscreen\npress Item1\nscreen"));
-        Assert.Contains("Item0Locked: Locked", s[1]);
+            "press Stats\nwait 1\nscreen\npress StatsNext\nscreen\npress StatsNext\nscreen\npress Item3\nscreen\npress Item1\nscreen"));
+        Assert.Contains("Item3Locked: Locked", s[1]);
         Assert.Contains("StatsDragon: Overall", s[2]);
         Assert.Contains("Games: 3\n", s[2]);
         Assert.Matches("Kills: [1-9]", s[2]);
-        Assert.Contains("Item0New: New", s[2]);
+        Assert.Contains("Item3New: New", s[2]);
         Assert.Contains("Item1Locked: Locked", s[2]);
         Assert.Contains("StatsDragon: Ember", s[3]);
         Assert.Contains("Games: 3\n", s[3]);
         Assert.Matches("StatsDragon: (Frost|Locked)", s[4]);
-        Assert.Contains("StatsItemName: Venom", s[5]);
-        Assert.DoesNotContain("Item0New", s[5]);
-        Assert.DoesNotContain("Item0Locked", s[5]);
+        Assert.Contains("StatsItemName: Frost", s[5]);
+        Assert.DoesNotContain("Item3New", s[5]);
+        Assert.DoesNotContain("Item3Locked", s[5]);
         Assert.Contains("StatsItemName: ???", s[6]);
     }
 }
