@@ -9,6 +9,12 @@ public class BulletSpawnEnemy : MonoBehaviour {
 	public BulletEvent _bEvent = BulletEvent.OnSpawn;
 
 	void Awake() {
+		// A spawn or a dispose makes exactly one enemy, reported as the bullet spawns; each hit
+		// reports its own enemy as it makes it.
+		if (_bEvent == BulletEvent.OnSpawn || _bEvent == BulletEvent.OnDispose) {
+			_bullet.OnBulletSpawned += OnBSpawn;
+		}
+
 		// Only the chosen event gets a handler, and OnDestroy removes it with the same switch.
 		switch(_bEvent) {
 		
@@ -28,6 +34,8 @@ public class BulletSpawnEnemy : MonoBehaviour {
 	}
 
 	void OnDestroy() {
+		_bullet.OnBulletSpawned -= OnBSpawn;
+
 		switch(_bEvent) {
 		
 		case BulletEvent.OnSpawn:
@@ -50,10 +58,12 @@ public class BulletSpawnEnemy : MonoBehaviour {
 	}
 
 	void OnBHitTarget (Hitable_Obj obj) {
+		OnBSpawn();
 		SpawnEnemy();
 	}
 
 	void OnBHit (Vector3 obj) {
+		OnBSpawn();
 		SpawnEnemy();
 	}
 
@@ -63,11 +73,9 @@ public class BulletSpawnEnemy : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each enemy made reports one added enemy. The enemy takes the bullet's position and velocity
-	/// after Reset, so Reset cannot clear them.
+	/// The enemy takes the bullet's position and velocity after Reset, so Reset cannot clear them.
 	/// </summary>
 	void SpawnEnemy() {
-		OnBSpawn();
 		Abstract_Enemy e = EnemyFactory.Instance.GetEnemy(_enemy);
 		e.SetPos(_bullet.Position, false);
 		e.Reset();
