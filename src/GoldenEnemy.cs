@@ -50,12 +50,13 @@ public class GoldenEnemy : MonoBehaviour
     private void OnObjectReset()
     {
         // Below the minimum wave a pooled golden enemy is only turned back to normal.
-        if (EnemyManager.WaveNum >= MINIMUM_WAVE_APPEARANCE || _enemy.IsGolden)
+        bool canAppear = EnemyManager.WaveNum >= MINIMUM_WAVE_APPEARANCE;
+        if (canAppear || _enemy.IsGolden)
         {
             _canDrop = true;
             // The base chance is scaled by the player's golden-chance stat; 0.005 at 200% gives
             // 1%.
-            bool isGolden = EnemyManager.WaveNum >= MINIMUM_WAVE_APPEARANCE && Random.value < _goldenChance * UserData.Instance.TotalAttributes.GetStat(StatType.GoldenEnemyChance).ValuePercent;
+            bool isGolden = canAppear && Random.value < _goldenChance * UserData.Instance.TotalAttributes.GetStat(StatType.GoldenEnemyChance).ValuePercent;
 
             //VFX
             if (isGolden)
